@@ -1,0 +1,28 @@
+using UnityEngine;
+
+public class DontDestroy : MonoBehaviour
+{
+    /// <summary>
+    /// Static, so later copies from reloaded scenes deactivate and only the first persists.
+    /// </summary>
+    private static bool created = false;
+
+    private void Awake()
+    {
+        if (!created)
+        {
+            created = true;
+
+            DontDestroyOnLoad(this.transform.gameObject);
+        }
+        else
+        {
+            gameObject.SetActive(false);
+        }
+    }
+
+    public void DestroyObject()
+    {
+        Destroy(this);
+    }
+}
