@@ -1,0 +1,2 @@
+// SKELETON: to be replaced
+public enum Cloud { Load, Save, Reload }
