@@ -1,13 +1,107 @@
-// SKELETON: to be replaced
 using UnityEngine;
+using UnityEngine.SceneManagement;
+
+/// <summary>
+/// Lives of the player. lives and livesBUY (the owned cap) live in the save; livesMAX is the number
+/// of heart slots from the balance table. The UI is left to the callers. Values are set in the
+/// save only in memory: callers decide when to save.
+/// </summary>
 public class LivesManager : MonoBehaviour
 {
-    public static int lives, livesBUY, livesMAX;
+    public static LivesManager Instance { get; private set; }
+
+    /// <summary>
+    /// [0] a full heart, [1] a heart still to refill (between lives and livesBUY).
+    /// </summary>
+    [SerializeField] private Sprite[] spr_lives;
+
+    public static int lives;
+    public static int livesBUY;
+    public static int livesMAX;
     public static Sprite[] livesSprite;
-    public static void BreakLive() { }
-    public static void DeductLive() { }
-    public static void IncreaseLive() { }
-    public static void RestoreLives() { }
-    public static void UpdateLives() { }
-    public static void UpdateLivesBUY() { }
+
+    private void Awake()
+    {
+        Instance = this;
+        livesSprite = spr_lives;
+        livesMAX = intParse.ParseFast(Saving.getData(Saving.Static.player, "livesMAX"));
+        UpdateLives();
+        UpdateLivesBUY();
+    }
+
+    private void OnEnable()
+    {
+        SceneManager.sceneLoaded += OnSceneLoaded;
+    }
+
+    private void OnDisable()
+    {
+        SceneManager.sceneLoaded -= OnSceneLoaded;
+    }
+
+    /// <summary>
+    /// The save may have been replaced (cloud reload), so the values are read again.
+    /// </summary>
+    private void OnSceneLoaded(Scene scene, LoadSceneMode mode)
+    {
+        UpdateLives();
+        UpdateLivesBUY();
+    }
+
+    public static void UpdateLives()
+    {
+        lives = intParse.ParseFast(Saving.getData(Saving.Player.player, "lives"));
+    }
+
+    public static void UpdateLivesBUY()
+    {
+        livesBUY = intParse.ParseFast(Saving.getData(Saving.Player.player, "livesBUY"));
+    }
+
+    /// <summary>
+    /// One life lost to a hazard; never below 0.
+    /// </summary>
+    public static void DeductLive()
+    {
+        if (lives > 0)
+        {
+            lives--;
+        }
+        SaveLives();
+    }
+
+    /// <summary>
+    /// A full crash: every life is gone, so the run ends.
+    /// </summary>
+    public static void BreakLive()
+    {
+        lives = 0;
+        SaveLives();
+    }
+
+    /// <summary>
+    /// One life more, up to the owned cap.
+    /// </summary>
+    public static void IncreaseLive()
+    {
+        if (lives < livesBUY)
+        {
+            lives++;
+        }
+        SaveLives();
+    }
+
+    /// <summary>
+    /// Back to the owned cap.
+    /// </summary>
+    public static void RestoreLives()
+    {
+        lives = livesBUY;
+        SaveLives();
+    }
+
+    private static void SaveLives()
+    {
+        Saving.setData(Saving.Player.player, "lives", lives.ToString());
+    }
 }

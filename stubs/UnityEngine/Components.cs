@@ -67,6 +67,11 @@ namespace UnityEngine
         public Color color { get; set; } = Color.white;
     }
 
+    public class ParticleSystemRenderer : Renderer
+    {
+        public Mesh mesh { get; set; }
+    }
+
     public class MeshFilter : Component
     {
         public Mesh sharedMesh { get; set; }
@@ -381,8 +386,15 @@ namespace UnityEngine
         public AudioClip lastPlayed { get; private set; }
         public int playCount { get; private set; }
 
+        /// <summary>
+        /// Without a clip nothing plays.
+        /// </summary>
         public void Play()
         {
+            if (clip == null)
+            {
+                return;
+            }
             isPlaying = true;
             lastPlayed = clip;
             playCount++;

@@ -529,11 +529,14 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>
+        /// Like the engine's application messages, this reaches disabled scripts too.
+        /// </summary>
         internal static void Broadcast(string name, object[] args)
         {
-            foreach (MonoBehaviour mb in Running())
+            foreach (GameObject go in objects.ToArray())
             {
-                Call(mb, name, args);
+                Send(go, name, args);
             }
         }
 
@@ -659,7 +662,6 @@ namespace UnityEngine
                 }
             }
             activeScene = new Scene(name);
-            Debug.Log("Scene loaded: " + name);
             if (builders.TryGetValue(name, out Action builder))
             {
                 Build(builder);
@@ -704,10 +706,20 @@ namespace UnityEngine
             ProcessDestroyed();
             if (quitRequested)
             {
-                quitRequested = false;
-                Broadcast("OnApplicationQuit", new object[0]);
-                Stubs.Host.HasQuit = true;
+                Quit();
             }
+        }
+
+        /// <summary>
+        /// The app closes: OnApplicationQuit goes to every awake script, then PlayerPrefs are
+        /// written, as the engine does on quit.
+        /// </summary>
+        internal static void Quit()
+        {
+            quitRequested = false;
+            Broadcast("OnApplicationQuit", new object[0]);
+            PlayerPrefs.Save();
+            Stubs.Host.HasQuit = true;
         }
 
         private static void RunStarts()

@@ -64,7 +64,26 @@ namespace UnityEngine
                 }
                 return copy;
             }
+            if (value != null && IsSerializableData(value.GetType()))
+            {
+                object copy = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(value.GetType());
+                foreach (FieldInfo f in Serialized(value.GetType()))
+                {
+                    f.SetValue(copy, Copy(f.GetValue(value), map));
+                }
+                return copy;
+            }
             return value;
+        }
+
+        /// <summary>
+        /// A game's own [System.Serializable] struct or class, whose fields are stored with the
+        /// script's and may point into the copied tree.
+        /// </summary>
+        private static bool IsSerializableData(Type type)
+        {
+            return type.IsDefined(typeof(SerializableAttribute), false) && !type.IsPrimitive && !type.IsEnum
+                && type.Assembly != typeof(object).Assembly && !typeof(Object).IsAssignableFrom(type);
         }
 
         /// <summary>
