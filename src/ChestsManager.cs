@@ -2,8 +2,8 @@
 /// Chests. Ids 0..2 are the travel slots, kept in the save's chests section under "00".."02" ("n"
 /// for an empty slot, else "type,ad,finished,startTime", e.g. "common,1,0,0"). The other ids are
 /// built when asked for and never stored: 3 the free shop chest, 4 the rare and 5 the epic shop
-/// chest, 6 the cup task chest, 7 the day-4 reward. Values are set in the save only in memory:
-/// callers decide when to save.
+/// chest, 6 the cup task chest, 7 the day-4 reward. Values are set in the save only in memory,
+/// and callers decide when to save, except for an opened chest's removal.
 /// </summary>
 public static class ChestsManager
 {
@@ -88,13 +88,15 @@ public static class ChestsManager
     }
 
     /// <summary>
-    /// Empties a travel slot. The other chests are not stored, so nothing happens for them.
+    /// Empties a travel slot and saves at once, before the chest's prizes are granted, so a chest
+    /// is never opened twice. The other chests are not stored, so nothing happens for them.
     /// </summary>
     public static void RemoveChest(int id)
     {
         if (id < slotCount)
         {
             SetSlot(id, "n");
+            Saving.saveData();
         }
     }
 

@@ -8,8 +8,6 @@ using UnityEngine.SceneManagement;
 /// </summary>
 public class LivesManager : MonoBehaviour
 {
-    public static LivesManager Instance { get; private set; }
-
     /// <summary>
     /// [0] a full heart, [1] a heart still to refill (between lives and livesBUY).
     /// </summary>
@@ -22,7 +20,6 @@ public class LivesManager : MonoBehaviour
 
     private void Awake()
     {
-        Instance = this;
         livesSprite = spr_lives;
         livesMAX = intParse.ParseFast(Saving.getData(Saving.Static.player, "livesMAX"));
         UpdateLives();
