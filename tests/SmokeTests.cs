@@ -1,4 +1,5 @@
 using Xunit;
+using Stubs;
 using UnityEngine.SceneManagement;
 
 public class SmokeTests
@@ -9,5 +10,22 @@ public class SmokeTests
         Launch.Menu();
         Assert.Equal("menu_scene", SceneManager.GetActiveScene().name);
         Assert.True(Example.Startup.Panel(UIManager.id.menu).activeSelf);
+    }
+
+    [Fact]
+    public void LevelRuns()
+    {
+        Launch.Level();
+        Assert.Equal("lvl_01", SceneManager.GetActiveScene().name);
+        Host.Run(6);
+        Assert.True(IngameFlow.Instance != null);
+    }
+
+    [Fact]
+    public void CupRuns()
+    {
+        Launch.Cup();
+        Assert.Equal("cup_1", SceneManager.GetActiveScene().name);
+        Host.Run(6);
     }
 }

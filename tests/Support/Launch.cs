@@ -37,4 +37,30 @@ public static class Launch
         Start(Host.DataFolder);
         Host.Frames(3);
     }
+
+    /// <summary>
+    /// From the menu into a level run: lvl is the run key "lvl" (scene and level digits) and
+    /// gameData the type and difficulty digits, as the level screens write them; Start on the
+    /// player screen loads the scene.
+    /// </summary>
+    public static void Level(string lvl = "0101", string gameData = "11")
+    {
+        Menu();
+        Saving.setData("lvl", lvl);
+        Saving.setData("gameData", gameData);
+        Host.Click(MenuPlayer.Instance, "Begin");
+        Host.Frames(3);
+    }
+
+    /// <summary>
+    /// From the menu into a cup run: cup is the run key "cup" (scene digit, type digit, cup number).
+    /// </summary>
+    public static void Cup(string cup = "1101")
+    {
+        Menu();
+        Saving.setData("lvl", "n");
+        Saving.setData("cup", cup);
+        Host.Click(MenuPlayer.Instance, "Begin");
+        Host.Frames(3);
+    }
 }
