@@ -83,7 +83,8 @@ public class AchieveManager : MonoBehaviour
 
     /// <summary>
     /// Adds the run counters of PlayerStat to playerStat, sends every unlocked achievement when
-    /// signed in, and saves. Called at run start and when the game quits.
+    /// signed in, and saves. Called at run start and when the game quits. A save of another device,
+    /// which the device check has just removed, is not written back.
     /// </summary>
     public void SaveAchievementsStatus()
     {
@@ -98,7 +99,10 @@ public class AchieveManager : MonoBehaviour
                 }
             }
         }
-        Saving.saveData();
+        if (Saving.getData(Saving.Player.id, "app_id") == SystemInfo.deviceUniqueIdentifier)
+        {
+            Saving.saveData();
+        }
     }
 }
 

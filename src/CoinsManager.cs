@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.SceneManagement;
 
 /// <summary>
 /// Gems, gifts and stars. The statics back every reader; the labels are the ones this object
@@ -35,34 +34,14 @@ public class CoinsManager : MonoBehaviour
     public static int gifts;
     public static int stars;
     /// <summary>
-    /// Gifts picked up in the current run. Set back to 0 by a restart and by each scene load.
+    /// Gifts picked up in the current run. Set back to 0 by a restart and by each scene load
+    /// (ScenesManager).
     /// </summary>
     public static int gifts_ingame;
 
     private void Awake()
     {
         Instance = this;
-        updateGems();
-        resetIngameGifts();
-        updateStars();
-    }
-
-    private void OnEnable()
-    {
-        SceneManager.sceneLoaded += OnSceneLoaded;
-    }
-
-    private void OnDisable()
-    {
-        SceneManager.sceneLoaded -= OnSceneLoaded;
-    }
-
-    /// <summary>
-    /// A new scene starts a new run, and the save may have been replaced (cloud reload), so the
-    /// values are read again.
-    /// </summary>
-    private void OnSceneLoaded(Scene scene, LoadSceneMode mode)
-    {
         updateGems();
         resetIngameGifts();
         updateStars();

@@ -67,7 +67,7 @@ public class EquipItem : MonoBehaviour
             if (lvl == 19)
             {
                 tempString = Saving.getData(Saving.Static.equipFinalVal, "eq" + equipSelection);
-                equipMul = float.Parse(tempString);
+                equipMul = float.Parse(equipSelection < 5 ? tempString.Substring(0, tempString.IndexOf(",", System.StringComparison.Ordinal)) : tempString);
                 tempString = Saving.getData(Saving.Player.equipValues, "eq" + equipSelection);
                 if (equipSelection < 5)
                 {

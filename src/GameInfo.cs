@@ -88,10 +88,10 @@ public class GameInfo : MonoBehaviour
 
             // A third character of "2" marks a cup with a task; the task id sits between index 3
             // and the first comma.
+            TaskID = intParse.ParseFast(gameData.Substring(3, index1 - 4));
             if (gameData.Substring(2, 1) == "2")
             {
                 isTask = true;
-                TaskID = intParse.ParseFast(gameData.Substring(3, index1 - 4));
                 gameData = Saving.getData(Saving.Static.cupsValues, "cpT" + type);
                 // The goal is a base from the first two characters plus a step from index 3 on,
                 // times the task id; with base 10, step 5 and id 2 the goal is 20.

@@ -66,63 +66,34 @@ public class IAPManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Only a paid purchase grants anything. The gems handler saves by itself; the others save
-    /// only for the initial offer, so the save follows them here.
+    /// Only a paid purchase grants anything. The product's place in the list picks the MenuShop
+    /// handler and its argument. The gems handler saves by itself; the others save only for the
+    /// initial offer, so the save follows them here.
     /// </summary>
     private void OnPurchase(string productId, bool paid)
     {
-        if (!paid)
+        int id = System.Array.IndexOf(products, productId);
+        if (!paid || id < 0)
         {
             return;
         }
-        switch (productId)
+        if (id < 6)
         {
-            case "gems1":
-                MenuShop.Instance.BuyGems_success(0);
-                break;
-            case "gems2":
-                MenuShop.Instance.BuyGems_success(1);
-                break;
-            case "gems3":
-                MenuShop.Instance.BuyGems_success(2);
-                break;
-            case "gems4":
-                MenuShop.Instance.BuyGems_success(3);
-                break;
-            case "gems5":
-                MenuShop.Instance.BuyGems_success(4);
-                break;
-            case "gems6":
-                MenuShop.Instance.BuyGems_success(5);
-                break;
-            case "lives1":
-                MenuShop.Instance.BuyLives_success(0);
-                Saving.saveData();
-                break;
-            case "lives2":
-                MenuShop.Instance.BuyLives_success(1);
-                Saving.saveData();
-                break;
-            case "lives3":
-                MenuShop.Instance.BuyLives_success(2);
-                Saving.saveData();
-                break;
-            case "2x":
-                MenuShop.Instance.Buy2x_success();
-                Saving.saveData();
-                break;
-            case "vip1":
-                MenuShop.Instance.BuyVip_success(0);
-                Saving.saveData();
-                break;
-            case "vip2":
-                MenuShop.Instance.BuyVip_success(1);
-                Saving.saveData();
-                break;
-            case "vip3":
-                MenuShop.Instance.BuyVip_success(2);
-                Saving.saveData();
-                break;
+            MenuShop.Instance.BuyGems_success(id);
+            return;
         }
+        if (id < 9)
+        {
+            MenuShop.Instance.BuyLives_success(id - 6);
+        }
+        else if (id == 9)
+        {
+            MenuShop.Instance.Buy2x_success();
+        }
+        else
+        {
+            MenuShop.Instance.BuyVip_success(id - 10);
+        }
+        Saving.saveData();
     }
 }

@@ -136,6 +136,7 @@ public class IngameFlow : MonoBehaviour
     {
         CoinsManager.resetIngameGifts();
         PlayerFlow.Instance.Restart();
+        IngameType.Instance.Break();
         IngameType.Instance.UpdateToLastPoint();
         PlayerAbil.Instance.RestoreCheckpoint();
         StartPosition();

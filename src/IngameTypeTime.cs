@@ -51,9 +51,7 @@ public class IngameTypeTime : MonoBehaviour {  //Script for time related gamepla
         anim.enabled = true;
         anim.Play("hide");    //Hide time UI
         isRunning = false;
-        // This StopCoroutine call gets a new enumerator, so it is clearing isRunning that ends the
-        // loop on its next pass.
-        StopCoroutine(Tick());  //Stop running time
+        StopAllCoroutines();  //Stop running time
     }
     IEnumerator Tick(){   //Time clock
         while (isRunning){

@@ -32,6 +32,7 @@ public class ItemCrystal : MonoBehaviour
 			coll.enabled = false;
 			prt.Stop(true,ParticleSystemStopBehavior.StopEmittingAndClear);
 			IngameTypeCrystal.Instance.BreakCrystal();
+			PlayerFlow.Instance.PlayParticleCrystal();
 			ObjBreakManager.Instance.BreakObject(breakMesh,thisTransform);
 			AudioManager.Instance.PlayBreakSound(AudioManager.breakID.crystal,thisTransform);
 			CameraManager.Instance.ShowMessageCrystal();

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.SceneManagement;
 
 /// <summary>
 /// Lives of the player. lives and livesBUY (the owned cap) live in the save; livesMAX is the number
@@ -22,25 +21,6 @@ public class LivesManager : MonoBehaviour
     {
         livesSprite = spr_lives;
         livesMAX = intParse.ParseFast(Saving.getData(Saving.Static.player, "livesMAX"));
-        UpdateLives();
-        UpdateLivesBUY();
-    }
-
-    private void OnEnable()
-    {
-        SceneManager.sceneLoaded += OnSceneLoaded;
-    }
-
-    private void OnDisable()
-    {
-        SceneManager.sceneLoaded -= OnSceneLoaded;
-    }
-
-    /// <summary>
-    /// The save may have been replaced (cloud reload), so the values are read again.
-    /// </summary>
-    private void OnSceneLoaded(Scene scene, LoadSceneMode mode)
-    {
         UpdateLives();
         UpdateLivesBUY();
     }

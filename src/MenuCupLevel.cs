@@ -128,12 +128,10 @@ public class MenuCupLevel : MonoBehaviour {
    }
 
    public void ShowBestScores() {
-      // This uses CupSelected, while the report in UpdateCupData uses CupID, so both must map to
-      // the same leaderboard.
-      ServiceManager.Instance.ShowSpecificLeaderboard(IDsManager.GetBestScoreID(CupSelected, CupTypeID));
+      ServiceManager.Instance.ShowSpecificLeaderboard(IDsManager.GetBestScoreID(CupID, CupTypeID));
    }
 
    public void ShowTotalScores() {
-      ServiceManager.Instance.ShowSpecificLeaderboard(IDsManager.GetTotalScoreID(CupSelected, CupTypeID));
+      ServiceManager.Instance.ShowSpecificLeaderboard(IDsManager.GetTotalScoreID(CupID, CupTypeID));
    }
 }

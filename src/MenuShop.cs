@@ -61,20 +61,21 @@ public class MenuShop : MonoBehaviour {
     }
     
     /// <summary>
-    /// Exactly one of four VIP offers is shown. It depends on whether livesBUY equals 6 and whether
-    /// 2x is still buyable.
+    /// Exactly one of four VIP offers is shown. It depends on whether livesBUY has reached the VIP
+    /// lives cap, shop value "l2", and whether 2x is still buyable.
     /// </summary>
     private void UpdateVipOffers() {
         livesBuy = intParse.ParseFast(Saving.getData(Saving.Player.player, "livesBUY"));
+        int livesVip = intParse.ParseFast(Saving.getData(Saving.Static.shopValues, "l2"));
         vip_offers[0].SetActive(false);
         vip_offers[1].SetActive(false);
         vip_offers[2].SetActive(false);
         vip_offers[3].SetActive(false);
-        if (livesBuy != 6 && but_2x.interactable) { // off1 livesBUY != 6 && 2x is available
+        if (livesBuy != livesVip && but_2x.interactable) { // off1 livesBUY != l2 && 2x is available
             vip_offers[0].SetActive(true);
-        } else if (livesBuy != 6 && !but_2x.interactable) { // off2 livesBUY != 6 && 2x bought
+        } else if (livesBuy != livesVip && !but_2x.interactable) { // off2 livesBUY != l2 && 2x bought
             vip_offers[1].SetActive(true);
-        } else if (livesBuy == 6 && but_2x.interactable) { // off3 livesBUY == 6 && 2x is available
+        } else if (livesBuy == livesVip && but_2x.interactable) { // off3 livesBUY == l2 && 2x is available
             vip_offers[2].SetActive(true);
         } else {
             vip_offers[3].SetActive(true);
@@ -133,6 +134,7 @@ public class MenuShop : MonoBehaviour {
         
         if (isInitialPurchase) {
             BuyGems_success(1);
+            isInitialPurchase = false;
         }
 
         vip_offers[0].SetActive(false);
@@ -170,9 +172,9 @@ public class MenuShop : MonoBehaviour {
 
         // A comma-separated list of bought items is built. Repeat purchases append duplicates.
         if (string.IsNullOrEmpty(tempString)) {
-            tempString = "lives" + livesID.ToString();
+            tempString = "lives" + (livesID + 1).ToString();
         } else {
-            tempString += ("," + "lives" + livesID.ToString());
+            tempString += ("," + "lives" + (livesID + 1).ToString());
         }
 
         PlayerPrefs.SetString("restoreList", tempString);

@@ -36,6 +36,14 @@ public class ScenesManager : MonoBehaviour
     {
         CurrentSceneName = scene.name;
 
+        // A new scene starts a new run, and the save may have been replaced (cloud reload), so
+        // the currencies and lives are read again before anything shows them.
+        CoinsManager.updateGems();
+        CoinsManager.resetIngameGifts();
+        CoinsManager.updateStars();
+        LivesManager.UpdateLives();
+        LivesManager.UpdateLivesBUY();
+
         if (FlareObject.Instance != null)
         {
             FlareObject.Instance.UpdateCamera();
@@ -82,7 +90,6 @@ public class ScenesManager : MonoBehaviour
         MenuDayReward.Instance.Show();
 
         string rate = Saving.getData(Saving.Player.info, "rate");
-        CoinsManager.updateStars();
         if (!MenuDayReward.isDayRewardDisplayed && rate.Substring(0, 1) == "0" && CoinsManager.stars >= intParse.ParseFast(rate.Substring(1)))
         {
             MenuRateApp.Instance.Show();
@@ -90,8 +97,9 @@ public class ScenesManager : MonoBehaviour
     }
 
     /// <summary>
-    /// A run starts at the first checkpoint with no gifts collected, and GameInfo is read before
-    /// the level's Start needs its type and difficulty. The menu timers stop while the level runs.
+    /// A run starts at the first checkpoint (CoinsManager drops the run's gifts on every load), and
+    /// GameInfo is read before the level's Start needs its type and difficulty. The menu timers
+    /// stop while the level runs.
     /// </summary>
     private void LevelEntry()
     {
@@ -99,7 +107,6 @@ public class ScenesManager : MonoBehaviour
         MenuShopChests.Instance.StopTimer();
 
         Saving.setData("startPos", "0");
-        CoinsManager.resetIngameGifts();
         GameInfo.UpdateInfo();
         GameInfoStart.Instance.UpdateInfo();
     }

@@ -52,7 +52,7 @@ namespace UnityEngine
         private static readonly List<GameObject> objects = new List<GameObject>();
         private static readonly List<GameObject> destroyQueue = new List<GameObject>();
         private static readonly List<Component> destroyComponents = new List<Component>();
-        private static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+        private static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
         private static float fixedAccumulator;
         internal static int loading;
         internal static string pendingScene;
@@ -422,11 +422,6 @@ namespace UnityEngine
             return found;
         }
 
-        internal static List<GameObject> LiveObjects()
-        {
-            return objects.FindAll(IsLive);
-        }
-
         private static List<MonoBehaviour> Running()
         {
             List<MonoBehaviour> list = new List<MonoBehaviour>();
@@ -446,19 +441,19 @@ namespace UnityEngine
             return list;
         }
 
-        private static List<MonoBehaviour> AllBehaviours()
+        /// <summary>
+        /// The live behaviours with work waiting: an Invoke (invokes) or a coroutine (coroutines).
+        /// </summary>
+        private static List<MonoBehaviour> Waiting(bool invokes)
         {
             List<MonoBehaviour> list = new List<MonoBehaviour>();
             foreach (GameObject go in objects.ToArray())
             {
-                if (IsLive(go))
+                foreach (Component c in go.components)
                 {
-                    foreach (Component c in go.components)
+                    if (c is MonoBehaviour mb && !mb.destroyed && (invokes ? mb.invokes.Count : mb.coroutines.Count) > 0 && IsLive(go))
                     {
-                        if (c is MonoBehaviour mb && !mb.destroyed)
-                        {
-                            list.Add(mb);
-                        }
+                        list.Add(mb);
                     }
                 }
             }
@@ -468,7 +463,7 @@ namespace UnityEngine
         // ===== Messages =====
         internal static MethodInfo Find(Type type, string name, int argCount)
         {
-            string key = type.FullName + "." + name + "/" + argCount;
+            (Type, string, int) key = (type, name, argCount);
             if (methods.TryGetValue(key, out MethodInfo found))
             {
                 return found;
@@ -601,7 +596,7 @@ namespace UnityEngine
 
         private static void RunCoroutines(bool endOfFrame)
         {
-            foreach (MonoBehaviour mb in AllBehaviours())
+            foreach (MonoBehaviour mb in Waiting(false))
             {
                 foreach (Coroutine co in mb.coroutines.ToArray())
                 {
@@ -628,7 +623,7 @@ namespace UnityEngine
 
         private static void RunInvokes()
         {
-            foreach (MonoBehaviour mb in AllBehaviours())
+            foreach (MonoBehaviour mb in Waiting(true))
             {
                 foreach (Invocation inv in mb.invokes.ToArray())
                 {
@@ -681,6 +676,7 @@ namespace UnityEngine
                 LoadPendingScene();
             }
             RunStarts();
+            List<MonoBehaviour> running = Running();
             Time.unscaledDeltaTime = dt;
             Time.unscaledTime += dt;
             Time.time += dt * Time.scale;
@@ -691,17 +687,17 @@ namespace UnityEngine
                 Time.inFixedStep = true;
                 try
                 {
-                    CallRunning("FixedUpdate");
+                    CallRunning(running, "FixedUpdate");
                 }
                 finally
                 {
                     Time.inFixedStep = false;
                 }
             }
-            CallRunning("Update");
+            CallRunning(running, "Update");
             RunInvokes();
             RunCoroutines(false);
-            CallRunning("LateUpdate");
+            CallRunning(running, "LateUpdate");
             RunCoroutines(true);
             ProcessDestroyed();
             if (quitRequested)
@@ -724,25 +720,27 @@ namespace UnityEngine
 
         private static void RunStarts()
         {
-            bool any = true;
-            while (any)
+            int count = -1;
+            while (count != objects.Count)
             {
-                any = false;
+                count = objects.Count;
                 foreach (MonoBehaviour mb in Running())
                 {
-                    if (!mb.started)
+                    if (!mb.started && !mb.destroyed && mb.isEnabled && mb.go.activeInHierarchy)
                     {
                         mb.started = true;
-                        any = true;
                         Call(mb, "Start");
                     }
                 }
             }
         }
 
-        private static void CallRunning(string message)
+        /// <summary>
+        /// The behaviours that were running when the frame began get the message if they still run.
+        /// </summary>
+        private static void CallRunning(List<MonoBehaviour> running, string message)
         {
-            foreach (MonoBehaviour mb in Running())
+            foreach (MonoBehaviour mb in running)
             {
                 if (mb.started && !mb.destroyed && mb.isEnabled && mb.go.activeInHierarchy && Find(mb.GetType(), message, 0) != null)
                 {

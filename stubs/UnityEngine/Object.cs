@@ -219,8 +219,15 @@ namespace UnityEngine
             return default(T);
         }
 
+        /// <summary>
+        /// Not sent to an inactive object, as in Unity.
+        /// </summary>
         public void SendMessage(string methodName, object value = null)
         {
+            if (!activeInHierarchy)
+            {
+                return;
+            }
             foreach (Component c in components.ToArray())
             {
                 if (c is MonoBehaviour mb)
