@@ -1,5 +1,4 @@
 using System;
-using Example;
 using Services;
 using Stubs;
 using TMPro;
@@ -19,25 +18,6 @@ public class ChestTests
         Saving.setData(Saving.Player.chests, "0" + id, chest);
     }
 
-    private static bool Shown(UIManager.id id)
-    {
-        return Startup.Panel(id).activeSelf;
-    }
-
-    /// <summary>
-    /// Launch.Start(Host.DataFolder) into the menu, with the network off from the start when asked.
-    /// </summary>
-    private static void Relaunch(bool offline = false)
-    {
-        Saving.saveData();
-        Host.Reset(typeof(Saving).Assembly);
-        Startup.Register();
-        Scenes.Register();
-        NetworkTime.Offline = offline;
-        Host.LoadScene(Startup.Scene);
-        Host.Frames(2);
-    }
-
     private static void Tap(int slot)
     {
         Host.Click(MenuTravelChests.Instance, "SelectChest", slot);
@@ -53,11 +33,11 @@ public class ChestTests
         Assert.InRange(chest.startTime, Now() - 5, Now());
         ulong duration = ulong.Parse(Saving.getData(Saving.Static.staticValues, "ch" + chest.type));
         Slot(0, chest.type + "," + (chest.adAvailable ? 1 : 0) + ",0," + (chest.startTime - duration));
-        Relaunch();
+        Launch.Relaunch();
         Host.Run(2);
         Assert.True(ChestsManager.GetChest(0).timeFinished);
         Tap(0);
-        Assert.True(Shown(UIManager.id.menuChestOpen));
+        Assert.True(Launch.Shown(UIManager.id.menuChestOpen));
         Assert.False(ChestsManager.ChestAvailable(0));
     }
 
@@ -66,7 +46,7 @@ public class ChestTests
     {
         Launch.Menu();
         Slot(0, "common,0,0," + (Now() - 1000));
-        Relaunch(true);
+        Launch.Relaunch(() => NetworkTime.Offline = true);
         Timer timer = MenuTravelChests.Instance.GetComponentInChildren<Timer>();
         Assert.True(timer.IsTimerOffline);
         Tap(0);
@@ -111,17 +91,17 @@ public class ChestTests
         Host.Click(MenuChestOpen.Instance, "ShowGiftBonusButton");
         Assert.InRange(CoinsManager.gifts - gifts, 100, 149);
         Host.Click(MenuChestOpen.Instance, "Done");
-        Assert.False(Shown(UIManager.id.menuChestOpen));
-        Assert.True(Shown(UIManager.id.menu));
+        Assert.False(Launch.Shown(UIManager.id.menuChestOpen));
+        Assert.True(Launch.Shown(UIManager.id.menu));
     }
 
     [Fact]
     public void TheFirstDayRewardGivesGifts()
     {
         Launch.Menu();
-        Assert.True(Shown(UIManager.id.menuDayReward));
+        Assert.True(Launch.Shown(UIManager.id.menuDayReward));
         Host.Click(MenuDayReward.Instance, "GetReward");
-        Assert.False(Shown(UIManager.id.menuDayReward));
+        Assert.False(Launch.Shown(UIManager.id.menuDayReward));
         Assert.Equal("50", Saving.getData(Saving.Player.player, "gifts"));
     }
 
@@ -137,7 +117,7 @@ public class ChestTests
         LastReward(2, "4");
         Assert.Equal("0", Saving.getData(Saving.Player.dayReward, "rewardDay"));
         LastReward(0, "4");
-        Assert.False(Shown(UIManager.id.menuDayReward));
+        Assert.False(Launch.Shown(UIManager.id.menuDayReward));
         Assert.Equal("4", Saving.getData(Saving.Player.dayReward, "rewardDay"));
     }
 
@@ -145,6 +125,6 @@ public class ChestTests
     {
         Saving.setData(Saving.Player.dayReward, "rewardDay", rewardDay);
         Saving.setData(Saving.Player.dayReward, "dayLast", DateTime.Now.AddDays(-daysAgo).ToBinary().ToString());
-        Relaunch();
+        Launch.Relaunch();
     }
 }

@@ -21,7 +21,7 @@ public class CupTests
     {
         Launch.Menu();
         Saving.setData(Saving.Player.cupStat, "01", stat);
-        StartTests.Relaunch();
+        Launch.Relaunch();
     }
 
     [Fact]
@@ -29,7 +29,7 @@ public class CupTests
     {
         Launch.Menu();
         Saving.setData(Saving.Player.player, "stars", "1");
-        StartTests.Relaunch();
+        Launch.Relaunch();
         Assert.Equal("1", Saving.getData(Saving.Player.info, "cupTick"));
 
         Saving.setData("lvl", "0101");
@@ -42,7 +42,7 @@ public class CupTests
         Assert.Equal("1120,0,0", CupOne);
         Assert.Equal("0", Saving.getData(Saving.Player.info, "cupTick"));
 
-        StartTests.Relaunch();
+        Launch.Relaunch();
         Host.Click(MenuCups.Instance, "SelectCup", "1101");
         Assert.True(Startup.Panel(UIManager.id.menuCupsLevel).activeSelf);
         Assert.Equal("-", Text(MenuCupLevel.Instance, "text_bestRecord"));
@@ -59,7 +59,7 @@ public class CupTests
 
         Saving.setData(Saving.Player.cupStat, "01", "1110,0,0");
         Saving.setData(Saving.Player.player, "stars", "1");
-        StartTests.Relaunch();
+        Launch.Relaunch();
         Assert.Equal("0", Saving.getData(Saving.Player.info, "cupTick"));
     }
 
@@ -73,7 +73,7 @@ public class CupTests
         Assert.Equal("07:59:59", MenuCups.Instance.GetComponentInChildren<Timer>().GetComponent<TMPro.TextMeshProUGUI>().text);
 
         Saving.setData(Saving.Player.info, "cupTskTime", (start - 28810).ToString());
-        StartTests.Relaunch();
+        Launch.Relaunch();
         Assert.Equal("1120,5,9", CupOne);
         Assert.Equal(Localization.GetString("NewTsk"), MenuCups.tasks_stat[0].GetComponent<TMPro.TextMeshProUGUI>().text);
         Assert.Equal("1", Host.Get<UnityEngine.UI.Button[]>(IconInfo.Instance, "buttons")[1].GetComponentInChildren<TMPro.TextMeshProUGUI>().text);
@@ -118,7 +118,7 @@ public class CupTests
         Launch.Menu();
         Saving.setData(Saving.Player.cupStat, "01", "0010,12,40");
         Saving.setData(Saving.Player.settings, "gs_log", "1");
-        StartTests.Relaunch();
+        Launch.Relaunch();
         Host.Click(MenuCups.Instance, "SelectCup", "1101");
         Assert.Equal(12, GameServices.Score("cup1_time_best"));
         Assert.Equal(40, GameServices.Score("cup1_time_total"));

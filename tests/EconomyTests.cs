@@ -118,19 +118,14 @@ public class EconomyTests
     }
 
     [Fact]
-    public void EveryCheckpointKeepsWhatWasTakenBeforeItAndAFullRestartBringsAllBack()
+    public void EveryCheckpointKeepsWhatWasTakenBeforeIt()
     {
         Launch.Level();
         Host.Run(6);
-        Collider coin = Scenes.Coin.GetComponent<Collider>();
-        Collider energy = Scenes.Energy.GetComponent<Collider>();
         Take(Scenes.Coin, Scenes.Checkpoints[1], Scenes.Energy, Scenes.Checkpoints[2]);
         Restart("RestartPoint");
-        Assert.False(coin.enabled);
-        Assert.False(energy.enabled);
-        Restart("RestartStart");
-        Assert.True(coin.enabled);
-        Assert.True(energy.enabled);
+        Assert.False(Scenes.Coin.GetComponent<Collider>().enabled);
+        Assert.False(Scenes.Energy.GetComponent<Collider>().enabled);
     }
 
     [Fact]

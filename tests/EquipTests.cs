@@ -71,18 +71,18 @@ public class EquipTests
     public void TheLastUpgradeReachesTheFinalValuesAndShowsMax()
     {
         Launch.Menu();
-        Saving.setData(Saving.Player.equipLvls, "eq5", "19");
-        Saving.setData(Saving.Player.equipDetails, "eq5", "152");
-        Saving.setData(Saving.Player.equipValues, "eq5", "1.9");
+        Saving.setData(Saving.Player.equipLvls, "eq0", "19");
+        Saving.setData(Saving.Player.equipDetails, "eq0", "152");
+        Saving.setData(Saving.Player.equipValues, "eq0", "5.9,2.1");
         CoinsManager.AddGifts(7514);
         OpenPlayer("0");
-        Host.Click(MenuPlayerEquip.Instance, "SelectEquipItem", 5);
+        Host.Click(MenuPlayerEquip.Instance, "SelectEquipItem", 0);
         Host.Click(MenuPlayerEquip.Instance, "ImproveItem");
         Host.Click(MenuPlayerUpdate.Instance, "Buy");
-        Assert.Equal("20", Get(Saving.Player.equipLvls, "eq5"));
-        Assert.Equal("2", Get(Saving.Player.equipValues, "eq5"));
+        Assert.Equal("20", Get(Saving.Player.equipLvls, "eq0"));
+        Assert.Equal("6,2", Get(Saving.Player.equipValues, "eq0"));
         Assert.Equal("0", Get(Saving.Player.player, "gifts"));
-        Assert.Equal(Localization.GetString("max"), MenuPlayerEquip.equip_items[5].GetComponentInChildren<TextMeshProUGUI>().text);
+        Assert.Equal(Localization.GetString("max"), MenuPlayerEquip.equip_items[0].GetComponentInChildren<TextMeshProUGUI>().text);
     }
 
     [Fact]

@@ -1,4 +1,3 @@
-using Example;
 using Stubs;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -24,11 +23,6 @@ public class LevelTests
         Host.Frames(3);
     }
 
-    internal static bool Shown(UIManager.id panel)
-    {
-        return Startup.Panel(panel).activeSelf;
-    }
-
     internal static string Player(string key)
     {
         return Saving.getData(Saving.Player.player, key);
@@ -43,14 +37,14 @@ public class LevelTests
     public void TheLobbyRefillsLivesForAnAdAndBeginStartsTheRun()
     {
         Play("31", "lives=1");
-        Assert.True(Shown(UIManager.id.inGameLobby));
+        Assert.True(Launch.Shown(UIManager.id.inGameLobby));
         Assert.True(Body.isKinematic);
 
         Host.Click(GameLobby.Instance, "AddLiveAd");
         Assert.Equal("3", Player("lives"));
         Host.Click(GameLobby.Instance, "Begin");
 
-        Assert.False(Shown(UIManager.id.inGameLobby));
+        Assert.False(Launch.Shown(UIManager.id.inGameLobby));
         Assert.False(Body.isKinematic);
     }
 
@@ -104,7 +98,7 @@ public class LevelTests
         Host.Run(2);
 
         Assert.Equal("0", Player("lives"));
-        Assert.True(Shown(UIManager.id.inGameResults));
+        Assert.True(Launch.Shown(UIManager.id.inGameResults));
         Assert.Equal("0", Saving.getData("result"));
     }
 
@@ -131,7 +125,7 @@ public class LevelTests
         Host.Send(Scenes.Player, "OnCollisionEnter", new Collision(Scenes.GroundWarning));
         Host.Run(2);
 
-        Assert.True(Shown(UIManager.id.inGameResults));
+        Assert.True(Launch.Shown(UIManager.id.inGameResults));
         Assert.Equal("0", Saving.getData("result"));
         Assert.Equal("3", Player("lives"));
     }

@@ -1,15 +1,9 @@
 using Xunit;
 using Stubs;
 using UnityEngine.SceneManagement;
-using Example;
 
 public class PlayerTests
 {
-    private static bool Shown(UIManager.id id)
-    {
-        return Startup.Panel(id).activeSelf;
-    }
-
     [Fact]
     public void StartOnThePlayerScreenLaunchesTheChosenLevel()
     {
@@ -17,19 +11,19 @@ public class PlayerTests
         Saving.setData("lvl", "0101");
         Saving.setData("gameData", "11");
         Host.Click(MenuTravelLevel.Instance, "Continue");
-        Assert.True(Shown(UIManager.id.menuPlayer));
-        Assert.True(Shown(UIManager.id.menuPlayerDetails));
+        Assert.True(Launch.Shown(UIManager.id.menuPlayer));
+        Assert.True(Launch.Shown(UIManager.id.menuPlayerDetails));
 
         Host.Click(MenuPlayer.Instance, "SelectSkin");
-        Assert.True(Shown(UIManager.id.menuPlayerSkin));
-        Assert.False(Shown(UIManager.id.menuPlayerDetails));
+        Assert.True(Launch.Shown(UIManager.id.menuPlayerSkin));
+        Assert.False(Launch.Shown(UIManager.id.menuPlayerDetails));
         Host.Click(MenuPlayer.Instance, "SelectPlayer");
-        Assert.True(Shown(UIManager.id.menuPlayerDetails));
+        Assert.True(Launch.Shown(UIManager.id.menuPlayerDetails));
 
         Host.Click(MenuPlayer.Instance, "Begin");
         Host.Frame();
         Assert.Equal("lvl_01", SceneManager.GetActiveScene().name);
-        Assert.False(Shown(UIManager.id.menuPlayer));
+        Assert.False(Launch.Shown(UIManager.id.menuPlayer));
         Launch.Start(Host.DataFolder);
         Assert.Equal("1", Saving.getData(Saving.Player.info, "adsIndex"));
     }
@@ -39,19 +33,19 @@ public class PlayerTests
     {
         Launch.Menu();
         Saving.setData(Saving.Player.cupStat, "01", "1110,0,0");
-        StartTests.Relaunch();
+        Launch.Relaunch();
         Saving.setData("lvl", "0101");
         Saving.setData("gameData", "11");
         Host.Click(MenuTravelLevel.Instance, "Continue");
         Host.Click(MenuPlayer.Instance, "Back");
-        Assert.False(Shown(UIManager.id.menuPlayer));
-        Assert.True(Shown(UIManager.id.menuTravelLevel));
+        Assert.False(Launch.Shown(UIManager.id.menuPlayer));
+        Assert.True(Launch.Shown(UIManager.id.menuTravelLevel));
 
         Host.Click(Menu.Instance, "SelectMenu", 1);
         Host.Click(MenuCups.Instance, "SelectCup", "3101");
         Host.Click(MenuCupLevel.Instance, "Continue");
         Host.Click(MenuPlayer.Instance, "Back");
-        Assert.True(Shown(UIManager.id.menuCupsLevel));
+        Assert.True(Launch.Shown(UIManager.id.menuCupsLevel));
         Host.Click(MenuCupLevel.Instance, "Continue");
         Host.Click(MenuPlayer.Instance, "Begin");
         Host.Frame();

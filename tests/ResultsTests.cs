@@ -3,7 +3,6 @@ using Stubs;
 using TMPro;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using Example;
 
 public class ResultsTests
 {
@@ -41,11 +40,6 @@ public class ResultsTests
         return Saving.getData(Saving.Player.player, key);
     }
 
-    private static bool Shown(UIManager.id id)
-    {
-        return Startup.Panel(id).activeSelf;
-    }
-
     [Fact]
     public void PausingARunStopsItsClockAndShowsTheLevelUntilResumed()
     {
@@ -56,11 +50,11 @@ public class ResultsTests
         Host.Run(3);
         Assert.Equal(0f, Time.timeScale);
         Assert.Equal(left, IngameTypeTime.Instance.TimeLeft);
-        Assert.True(Shown(UIManager.id.inGamePause));
+        Assert.True(Launch.Shown(UIManager.id.inGamePause));
         Assert.Equal("Level 01", Label(GamePause.Instance, "text_lvl"));
         Host.Click(GamePause.Instance, "Resume");
         Host.Run(2);
-        Assert.False(Shown(UIManager.id.inGamePause));
+        Assert.False(Launch.Shown(UIManager.id.inGamePause));
         Assert.True(IngameTypeTime.Instance.TimeLeft < left);
     }
 
@@ -85,7 +79,7 @@ public class ResultsTests
         Host.Click(GamePause.Instance, "Show");
         Host.Click(GamePause.Instance, "ToMenu");
         Host.Run(2);
-        Assert.True(Shown(UIManager.id.inGameResults));
+        Assert.True(Launch.Shown(UIManager.id.inGameResults));
         Assert.Equal("Failed", Label(GameResults.Instance, "text_result"));
         Assert.Equal("1", Player("gifts"));
         Assert.Equal("n", Saving.getData(Saving.Player.chests, "00"));
@@ -138,8 +132,8 @@ public class ResultsTests
         Host.Click(GameResults.Instance, "Continue");
         Host.Frames(3);
         Assert.Equal("menu_scene", SceneManager.GetActiveScene().name);
-        Assert.True(Shown(UIManager.id.menu));
-        Assert.False(Shown(UIManager.id.inGameResults));
+        Assert.True(Launch.Shown(UIManager.id.menu));
+        Assert.False(Launch.Shown(UIManager.id.inGameResults));
     }
 
     [Fact]
@@ -176,12 +170,12 @@ public class ResultsTests
         }
         Assert.True(GameInfo.IsTaskDone);
         Finish();
-        Assert.True(Shown(UIManager.id.menuChestOpen));
-        Assert.False(Shown(UIManager.id.inGameResults));
+        Assert.True(Launch.Shown(UIManager.id.menuChestOpen));
+        Assert.False(Launch.Shown(UIManager.id.inGameResults));
         Host.Run(5);
         Assert.True(int.Parse(Player("gifts")) >= 100);
         Host.Click(MenuChestOpen.Instance, "Done");
-        Assert.True(Shown(UIManager.id.inGameResults));
+        Assert.True(Launch.Shown(UIManager.id.inGameResults));
         Assert.Equal('1', Saving.getData(Saving.Player.cupStat, "01")[2]);
     }
 

@@ -9,12 +9,6 @@ public class SaveTests
     // Saving's own key (Saving.cs), which a save made elsewhere is encrypted with.
     private const string Key = "SAVE_DATA_KEY_PLACEHOLDER";
 
-    private static void Relaunch()
-    {
-        Saving.saveData();
-        Launch.Start(Host.DataFolder);
-    }
-
     private static string SaveFromDevice(string appId)
     {
         Launch.Start();
@@ -35,7 +29,7 @@ public class SaveTests
         Saving.setData(Saving.Player.player, "gems", "45");
         Saving.setData(Saving.Player.cupStat, "18", "1120,7,9");
         Saving.setData(Saving.Player.settings, "lang", "Russian");
-        Relaunch();
+        Launch.Relaunch();
         Assert.False(Host.HasQuit);
         Assert.Equal("45", Saving.getData(Saving.Player.player, "gems"));
         Assert.Equal("1120,7,9", Saving.getData(Saving.Player.cupStat, "18"));
@@ -53,7 +47,7 @@ public class SaveTests
         Saving.setData(Saving.Player.equipValues, "eq6", "33");
         Saving.setData(Saving.Player.player, "lives", "5");
         Saving.setData(Saving.Player.player, "livesBUY", "8");
-        Relaunch();
+        Launch.Relaunch();
         Assert.Equal("3", Saving.getData(Saving.Player.settings, "dataVer"));
         Assert.Equal("33", Saving.getData(Saving.Player.equipValues, "eq6"));
         Assert.Equal("22.45", Saving.getData(Saving.Player.equipValues, "eq8"));
@@ -69,7 +63,7 @@ public class SaveTests
         Saving.setData(Saving.Player.equipLvls, "eq6", "2");
         Saving.setData(Saving.Player.equipValues, "eq6", "99");
         Saving.setData(Saving.Player.player, "livesBUY", "8");
-        Relaunch();
+        Launch.Relaunch();
         Assert.Equal("3", Saving.getData(Saving.Player.settings, "dataVer"));
         Assert.Equal("99", Saving.getData(Saving.Player.equipValues, "eq6"));
         Assert.Equal("3", Saving.getData(Saving.Player.player, "livesBUY"));
@@ -81,12 +75,12 @@ public class SaveTests
         Launch.Start();
         PlayerPrefs.SetInt("restore", 1);
         PlayerPrefs.SetString("restoreList", "2x");
-        Relaunch();
+        Launch.Relaunch();
         Assert.Equal("1", Saving.getData(Saving.Player.info, "2x"));
         Assert.Equal("1", Saving.getData(Saving.Player.info, "ads"));
         Assert.Equal(0, PlayerPrefs.GetInt("restore"));
         Saving.setData(Saving.Player.info, "2x", "0");
-        Relaunch();
+        Launch.Relaunch();
         Assert.Equal("0", Saving.getData(Saving.Player.info, "2x"));
     }
 

@@ -16,11 +16,6 @@ public class SettingsTests
         return Saving.getData(Saving.Player.settings, key);
     }
 
-    private static bool Shown(UIManager.id panel)
-    {
-        return Startup.Panel(panel).activeSelf;
-    }
-
     private static string Status()
     {
         return Host.Get<LangText>(MenuSettings.Instance, "GameServiceStatus").GetComponent<TextMeshProUGUI>().text;
@@ -29,13 +24,6 @@ public class SettingsTests
     private static string[] Lines(string start)
     {
         return Host.Log.Where(line => line.StartsWith(start)).ToArray();
-    }
-
-    private static void Relaunch()
-    {
-        Saving.saveData();
-        Launch.Start(Host.DataFolder);
-        Host.Frames(3);
     }
 
     [Fact]
@@ -60,12 +48,7 @@ public class SettingsTests
     public void ADeviceWithoutOpenGLES3OrMetalKeepsTheLowestQualityAndShowsANotice()
     {
         Launch.Menu();
-        Host.Reset(typeof(Saving).Assembly);
-        Host.SetGraphicsDevice(GraphicsDeviceType.Vulkan);
-        Startup.Register();
-        Scenes.Register();
-        Host.LoadScene(Startup.Scene);
-        Host.Frames(5);
+        Launch.Relaunch(() => Host.SetGraphicsDevice(GraphicsDeviceType.Vulkan));
         Assert.Equal("0", Setting("qlty"));
         Assert.Equal(201, Shader.globalMaximumLOD);
 
@@ -99,12 +82,12 @@ public class SettingsTests
         Launch.Menu();
         Host.Click(Menu.Instance, "SelectSettings");
         Host.Click(MenuSettings.Instance, "ShowLanguage");
-        Assert.True(Shown(UIManager.id.menuLanguage));
+        Assert.True(Launch.Shown(UIManager.id.menuLanguage));
 
         Host.Click(Object.FindObjectOfType<Localization>(), "SelectLanguage", "Russian");
         Host.Click(MenuSettings.Instance, "HideLanguage");
 
-        Assert.False(Shown(UIManager.id.menuLanguage));
+        Assert.False(Launch.Shown(UIManager.id.menuLanguage));
         Assert.Equal("Russian", Setting("lang"));
         Assert.Equal("Не подключено", Status());
     }
@@ -139,13 +122,13 @@ public class SettingsTests
         Launch.Menu();
         File.WriteAllText(GameServices.CloudFile, cloud);
         Host.Click(MenuSettings.Instance, "ConnectGameService");
-        Assert.True(Shown(UIManager.id.menuSettingsCloud));
+        Assert.True(Launch.Shown(UIManager.id.menuSettingsCloud));
 
         Host.Click(MenuSettings.Instance, "Reload");
         Host.Frames(3);
         Assert.Equal("500", Saving.getData(Saving.Player.player, "gems"));
         Assert.Equal("500", Startup.Gems[(int)CoinsManager.gemsID.menu].GetComponentInChildren<TextMeshProUGUI>().text);
-        Assert.False(Shown(UIManager.id.menuSettingsCloud) || Shown(UIManager.id.loadIndicator) || Host.HasQuit);
+        Assert.False(Launch.Shown(UIManager.id.menuSettingsCloud) || Launch.Shown(UIManager.id.loadIndicator) || Host.HasQuit);
     }
 
     [Fact]
@@ -154,7 +137,7 @@ public class SettingsTests
         Launch.Menu();
         Saving.setData(Saving.Player.settings, "gdpr", "11");
         Host.Click(MenuSettings.Instance, "Agreement");
-        Assert.True(Shown(UIManager.id.menuSettingsAgree));
+        Assert.True(Launch.Shown(UIManager.id.menuSettingsAgree));
 
         Host.Click(MenuAgreement.Instance, "ShowPolicyDetails", true);
         Host.Click(MenuAgreement.Instance, "PolicyNo");
@@ -175,11 +158,11 @@ public class SettingsTests
         Host.Click(MenuAgreement.Instance, "PolicyYes");
 
         Assert.Equal("01", Setting("gdpr"));
-        Assert.True(Shown(UIManager.id.menuSettingsRestart));
+        Assert.True(Launch.Shown(UIManager.id.menuSettingsRestart));
         Assert.Equal(new[] { "OpenURL: https://www.facebook.com/about/privacy/update" }, Lines("OpenURL"));
         Assert.Empty(Lines("Facebook"));
 
-        Relaunch();
+        Launch.Relaunch();
         Assert.Equal(new[] { "Facebook: Init" }, Lines("Facebook"));
     }
 
@@ -190,10 +173,10 @@ public class SettingsTests
         Host.Click(MenuSettings.Instance, "SocialInsta");
         Host.Click(MenuSettings.Instance, "ContactSupport");
         Host.Click(MenuSettings.Instance, "ShowCredits");
-        Assert.True(Shown(UIManager.id.menuCredits));
+        Assert.True(Launch.Shown(UIManager.id.menuCredits));
 
         Host.Click(MenuSettings.Instance, "ExitGame");
-        Assert.True(Shown(UIManager.id.menuExit));
+        Assert.True(Launch.Shown(UIManager.id.menuExit));
         Host.Click(MenuSettings.Instance, "ExitGameYes");
         Host.Frame();
 
@@ -223,16 +206,16 @@ public class SettingsTests
     {
         Launch.Menu();
         Saving.setData(Saving.Player.player, "stars", "5");
-        Relaunch();
-        Assert.True(Shown(UIManager.id.menuRateApp));
+        Launch.Relaunch();
+        Assert.True(Launch.Shown(UIManager.id.menuRateApp));
 
         Host.Click(MenuRateApp.Instance, "GoRate");
 
-        Assert.False(Shown(UIManager.id.menuRateApp));
+        Assert.False(Launch.Shown(UIManager.id.menuRateApp));
         Assert.Equal("20", Saving.getData(Saving.Player.info, "rate"));
         Assert.Equal(new[] { "OpenURL: https://play.google.com/store/apps/details?id=com.gamestudio.animaladventure" }, Lines("OpenURL"));
-        Relaunch();
-        Assert.False(Shown(UIManager.id.menuRateApp));
+        Launch.Relaunch();
+        Assert.False(Launch.Shown(UIManager.id.menuRateApp));
     }
 
     [Fact]
@@ -241,19 +224,19 @@ public class SettingsTests
         Launch.Menu();
         Saving.setData(Saving.Player.player, "stars", "5");
         Saving.setData(Saving.Player.dayReward, "dayLast", "0");
-        Relaunch();
-        Assert.True(Shown(UIManager.id.menuDayReward));
-        Assert.False(Shown(UIManager.id.menuRateApp));
+        Launch.Relaunch();
+        Assert.True(Launch.Shown(UIManager.id.menuDayReward));
+        Assert.False(Launch.Shown(UIManager.id.menuRateApp));
 
-        Relaunch();
+        Launch.Relaunch();
         Host.Click(MenuRateApp.Instance, "GoLate");
         Assert.Equal("010", Saving.getData(Saving.Player.info, "rate"));
 
         Saving.setData(Saving.Player.player, "stars", "9");
-        Relaunch();
-        Assert.False(Shown(UIManager.id.menuRateApp));
+        Launch.Relaunch();
+        Assert.False(Launch.Shown(UIManager.id.menuRateApp));
         Saving.setData(Saving.Player.player, "stars", "10");
-        Relaunch();
-        Assert.True(Shown(UIManager.id.menuRateApp));
+        Launch.Relaunch();
+        Assert.True(Launch.Shown(UIManager.id.menuRateApp));
     }
 }

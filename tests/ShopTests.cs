@@ -1,5 +1,4 @@
 using System;
-using Example;
 using Services;
 using Stubs;
 using TMPro;
@@ -12,11 +11,6 @@ public class ShopTests
     private static string Get(Saving.Player section, string key)
     {
         return Saving.getData(section, key);
-    }
-
-    private static bool Shown(UIManager.id id)
-    {
-        return Startup.Panel(id).activeSelf;
     }
 
     [Fact]
@@ -45,7 +39,7 @@ public class ShopTests
         Saving.saveData();
         string before = PlayerPrefs.GetString("playerData");
         Host.Click(MenuShop.Instance, "BuyGemsMax");
-        Assert.True(Shown(UIManager.id.menuShopExpensive));
+        Assert.True(Launch.Shown(UIManager.id.menuShopExpensive));
         Host.Click(MenuShop.Instance, "BuyGemsMaxConfirm");
         foreach (string product in new[] { "lives3", "2x", "vip1", "gems1" })
         {
@@ -56,7 +50,7 @@ public class ShopTests
         Assert.Equal("", PlayerPrefs.GetString("restoreList"));
         Store.PayNext("gems6");
         Host.Click(MenuShop.Instance, "BuyGemsMaxConfirm");
-        Assert.False(Shown(UIManager.id.menuShopExpensive));
+        Assert.False(Launch.Shown(UIManager.id.menuShopExpensive));
         Launch.Start(Host.DataFolder);
         Assert.Equal("15030", Get(Saving.Player.player, "gems"));
     }
@@ -68,7 +62,7 @@ public class ShopTests
         CoinsManager.AddGems(70);
         Host.Click(MenuShopGifts.Instance, "Show", 0);
         Host.Click(MenuShopGifts.Instance, "Buy");
-        Assert.False(Shown(UIManager.id.menuShopGifts));
+        Assert.False(Launch.Shown(UIManager.id.menuShopGifts));
         Launch.Start(Host.DataFolder);
         Assert.Equal("0", Get(Saving.Player.player, "gems"));
         Assert.Equal("1000", Get(Saving.Player.player, "gifts"));
@@ -80,7 +74,7 @@ public class ShopTests
         Launch.Menu();
         Host.Click(MenuShopGifts.Instance, "Show", 2);
         Host.Click(MenuShopGifts.Instance, "Buy");
-        Assert.True(Shown(UIManager.id.menuShopNoGems));
+        Assert.True(Launch.Shown(UIManager.id.menuShopNoGems));
         Assert.Contains("470", Host.Get<TextMeshProUGUI>(MenuShopNoGems.Instance, "text_missing").text);
         GameObject[] packs = Host.Get<GameObject[]>(MenuShopNoGems.Instance, "gems");
         Assert.Equal(1, Array.FindIndex(packs, pack => pack.activeSelf));
@@ -98,13 +92,13 @@ public class ShopTests
         Host.Click(MenuPlayerEquip.Instance, "SelectEquipItem", 0);
         Host.Click(MenuPlayerEquip.Instance, "ImproveItem");
         Host.Click(MenuPlayerUpdate.Instance, "Buy");
-        Assert.True(Shown(UIManager.id.menuShopNoGifts));
+        Assert.True(Launch.Shown(UIManager.id.menuShopNoGifts));
         Assert.Contains("28", Host.Get<TextMeshProUGUI>(MenuShopNoGifts.Instance, "text_missing").text);
         Assert.True(Host.Get<GameObject[]>(MenuShopNoGifts.Instance, "gifts")[0].activeSelf);
         Assert.Equal("0", Get(Saving.Player.equipLvls, "eq0"));
         Host.Click(MenuShopGifts.Instance, "Show", 0);
         Host.Click(MenuShopGifts.Instance, "Buy");
-        Assert.False(Shown(UIManager.id.menuShopNoGifts));
+        Assert.False(Launch.Shown(UIManager.id.menuShopNoGifts));
         Host.Click(MenuPlayerUpdate.Instance, "Buy");
         Assert.Equal("1", Get(Saving.Player.equipLvls, "eq0"));
     }
@@ -116,7 +110,7 @@ public class ShopTests
         Host.Run(1.5f);
         Assert.Equal("1", Saving.getData("freeCh"));
         Host.Click(MenuShopChests.Instance, "SelectChest", 0);
-        Assert.True(Shown(UIManager.id.menuChestOpen));
+        Assert.True(Launch.Shown(UIManager.id.menuChestOpen));
         Assert.InRange(CoinsManager.gifts, 100, 125);
         Assert.Equal("0", Saving.getData("freeCh"));
         Assert.Equal("06:00:00", Host.Get<TextMeshProUGUI>(MenuShopChests.Instance, "text_time").text);
@@ -129,7 +123,7 @@ public class ShopTests
         Host.Run(1.5f);
         NetworkTime.Offline = true;
         Host.Click(MenuShopChests.Instance, "SelectChest", 0);
-        Assert.False(Shown(UIManager.id.menuChestOpen));
+        Assert.False(Launch.Shown(UIManager.id.menuChestOpen));
         Assert.Equal("1", Saving.getData("freeCh"));
         Assert.Equal("--:--:--", Host.Get<TextMeshProUGUI>(MenuShopChests.Instance, "text_time").text);
     }
@@ -140,9 +134,9 @@ public class ShopTests
         Launch.Menu();
         CoinsManager.AddGems(5);
         Host.Click(MenuShopChests.Instance, "SelectChest", 1);
-        Assert.True(Shown(UIManager.id.menuChest));
+        Assert.True(Launch.Shown(UIManager.id.menuChest));
         Host.Click(MenuChest.Instance, "OpemChestGems");
-        Assert.True(Shown(UIManager.id.menuChestOpen));
+        Assert.True(Launch.Shown(UIManager.id.menuChestOpen));
         Assert.Equal(0, CoinsManager.gems);
         Assert.InRange(CoinsManager.gifts, 150, 175);
     }

@@ -7,16 +7,6 @@ using Example;
 
 public class StartTests
 {
-    /// <summary>
-    /// A new launch from the save as a test has changed it, run until the scene it picks is open.
-    /// </summary>
-    public static void Relaunch()
-    {
-        Saving.saveData();
-        Launch.Start(Host.DataFolder);
-        Host.Frames(3);
-    }
-
     private static string Intro
     {
         get { return Saving.getData(Saving.Player.info, "intro"); }
@@ -45,12 +35,12 @@ public class StartTests
         Launch.Start();
         Host.Click(MenuAgreement.Instance, "ApplyAgreement");
         Saving.setData(Saving.Player.info, "intro", "1");
-        Relaunch();
+        Launch.Relaunch();
         Assert.False(Startup.Panel(UIManager.id.menuAgreement).activeSelf);
         Assert.Equal("lvl_training", SceneManager.GetActiveScene().name);
 
         Saving.setData(Saving.Player.info, "intro", "2");
-        Relaunch();
+        Launch.Relaunch();
         Assert.False(Startup.Panel(UIManager.id.menuAgreement).activeSelf);
         Assert.Equal("menu_scene", SceneManager.GetActiveScene().name);
     }
@@ -108,7 +98,7 @@ public class StartTests
         Launch.Menu();
         Saving.setData(Saving.Player.player, "lives", "1");
         Saving.setData(Saving.Player.player, "gifts", "20");
-        Relaunch();
+        Launch.Relaunch();
         Saving.setData("lvl", "0101");
         Saving.setData("gameData", "11");
         Host.Click(MenuPlayer.Instance, "Begin");

@@ -30,7 +30,7 @@ public class TravelTests
         Saving.setData(Saving.Player.lvlStat, "data", "2".PadRight(50, '0'));
         Saving.setData(Saving.Player.player, "stars", "1");
         Saving.setData(Saving.Player.player, "gifts", gifts);
-        StartTests.Relaunch();
+        Launch.Relaunch();
     }
 
     [Fact]
@@ -46,7 +46,7 @@ public class TravelTests
         Assert.True(Panel(UIManager.id.menuCups).activeSelf);
         Assert.True(PlayerPrefs.HasKey("scrollLvl"));
 
-        StartTests.Relaunch();
+        Launch.Relaunch();
         Assert.True(Panel(UIManager.id.menuCups).activeSelf);
         Assert.False(Panel(UIManager.id.menuTravel).activeSelf);
         Host.Click(Menu.Instance, "SelectMenu", 2);
@@ -67,7 +67,7 @@ public class TravelTests
         Saving.setData(Saving.Player.cupStat, "01", "1120,0,0");
         Saving.setData(Saving.Player.info, "newSled", "2");
         Saving.setData(Saving.Player.info, "newAnml", "1");
-        StartTests.Relaunch();
+        Launch.Relaunch();
 
         tabs = Host.Get<Button[]>(IconInfo.Instance, "buttons");
         Assert.True(tabs[0].interactable);

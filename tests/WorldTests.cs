@@ -87,7 +87,7 @@ public class WorldTests
         Assert.Equal("loose2", LivesUI.Instance.GetComponent<Animator>().playedState);
         Assert.False(Scenes.Breakable.GetComponent<MeshRenderer>().enabled);
         Assert.Equal(1, PlayerStat.BreakObjects);
-        Assert.False(LevelTests.Shown(UIManager.id.inGameResults));
+        Assert.False(Launch.Shown(UIManager.id.inGameResults));
     }
 
     [Fact]
@@ -102,7 +102,7 @@ public class WorldTests
         Host.Run(2);
 
         Assert.Equal("0", LevelTests.Player("lives"));
-        Assert.True(LevelTests.Shown(UIManager.id.inGameResults));
+        Assert.True(Launch.Shown(UIManager.id.inGameResults));
         Assert.Equal("0", Saving.getData("result"));
     }
 
@@ -176,10 +176,10 @@ public class WorldTests
 
         Host.Click(GamePause.Instance, "Show");
         Host.Click(GamePause.Instance, "Restart");
-        Assert.True(LevelTests.Shown(UIManager.id.inGameRestart));
+        Assert.True(Launch.Shown(UIManager.id.inGameRestart));
         Host.Click(GameRestart.Instance, "RestartPointAd");
 
-        Assert.False(LevelTests.Shown(UIManager.id.inGameRestart));
+        Assert.False(Launch.Shown(UIManager.id.inGameRestart));
         Assert.Equal(100f, Scenes.Player.transform.position.z);
         Assert.Equal(1f, Time.timeScale);
         Assert.False(Scenes.Player.GetComponent<Rigidbody>().isKinematic);
@@ -217,7 +217,7 @@ public class WorldTests
         Host.Click(GamePause.Instance, "Show");
         Host.Click(GamePause.Instance, "Restart");
 
-        Assert.False(LevelTests.Shown(UIManager.id.inGameRestart));
+        Assert.False(Launch.Shown(UIManager.id.inGameRestart));
         Assert.Equal(1f, Time.timeScale);
         Assert.False(Scenes.Player.GetComponent<Rigidbody>().isKinematic);
     }
@@ -235,7 +235,7 @@ public class WorldTests
         Host.Click(GameResults.Instance, "Restart");
         Assert.False(paid.activeSelf);
         Host.Click(GameRestart.Instance, "Back");
-        Assert.True(LevelTests.Shown(UIManager.id.inGameResults));
+        Assert.True(Launch.Shown(UIManager.id.inGameResults));
 
         Saving.setData(Saving.Player.player, "gems", "5");
         Restart(GameResults.Instance, "RestartPoint");

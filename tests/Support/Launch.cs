@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using Example;
 using Stubs;
@@ -13,16 +14,28 @@ public static class Launch
 {
     /// <summary>
     /// A new launch. Without a folder it is a first launch on a new device (an empty data folder).
+    /// beforeLoad sets the device up (network, graphics) before the start-up scene wakes.
     /// </summary>
-    public static void Start(string folder = null)
+    public static void Start(string folder = null, Action beforeLoad = null)
     {
         Host.Echo = false;
         Host.DataFolder = folder ?? Directory.CreateTempSubdirectory("game").FullName;
         Host.Reset(typeof(Saving).Assembly);
         Startup.Register();
         Scenes.Register();
+        beforeLoad?.Invoke();
         Host.LoadScene(Startup.Scene);
         Host.Frames(2);
+    }
+
+    /// <summary>
+    /// A new launch from the save as the test has changed it, run until the scene it picks is open.
+    /// </summary>
+    public static void Relaunch(Action beforeLoad = null)
+    {
+        Saving.saveData();
+        Start(Host.DataFolder, beforeLoad);
+        Host.Frames(3);
     }
 
     /// <summary>
@@ -33,9 +46,7 @@ public static class Launch
         Start();
         Saving.setData(Saving.Player.settings, "agreeVer", Saving.getData(Saving.Static.info, "agreeVer"));
         Saving.setData(Saving.Player.info, "intro", "2");
-        Saving.saveData();
-        Start(Host.DataFolder);
-        Host.Frames(3);
+        Relaunch();
     }
 
     /// <summary>
@@ -62,5 +73,10 @@ public static class Launch
         Saving.setData("cup", cup);
         Host.Click(MenuPlayer.Instance, "Begin");
         Host.Frames(3);
+    }
+
+    public static bool Shown(UIManager.id panel)
+    {
+        return Startup.Panel(panel).activeSelf;
     }
 }
