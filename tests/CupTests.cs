@@ -3,7 +3,6 @@ using Xunit;
 using Stubs;
 using Services;
 using UnityEngine;
-using Example;
 
 public class CupTests
 {
@@ -44,7 +43,7 @@ public class CupTests
 
         Launch.Relaunch();
         Host.Click(MenuCups.Instance, "SelectCup", "1101");
-        Assert.True(Startup.Panel(UIManager.id.menuCupsLevel).activeSelf);
+        Assert.True(Launch.Shown(UIManager.id.menuCupsLevel));
         Assert.Equal("-", Text(MenuCupLevel.Instance, "text_bestRecord"));
         Assert.Equal(string.Format(Localization.GetString("cupTsk1"), 30), Text(MenuCupLevel.Instance, "text_currentTask"));
     }
@@ -54,7 +53,7 @@ public class CupTests
     {
         Launch.Menu();
         Host.Click(MenuCups.Instance, "SelectCup", "1101");
-        Assert.False(Startup.Panel(UIManager.id.menuCupsLevel).activeSelf);
+        Assert.False(Launch.Shown(UIManager.id.menuCupsLevel));
         Assert.Equal(Localization.GetString("lockCupInfo"), Text(IconInfo.Instance, "anims_i_menuTop"));
 
         Saving.setData(Saving.Player.cupStat, "01", "1110,0,0");

@@ -1,5 +1,4 @@
 using System;
-using Example;
 using Services;
 using Stubs;
 using TMPro;
@@ -77,7 +76,7 @@ public class EconomyTests
         Slot(1, "rare,0,0," + (Now - 100));
         Host.Click(MenuTravelChests.Instance, "SelectChest", 0);
         Host.Click(MenuChest.Instance, "OpemChestGems");
-        Assert.True(Startup.Panel(UIManager.id.menuShopNoGems).activeSelf);
+        Assert.True(Launch.Shown(UIManager.id.menuShopNoGems));
         Assert.Contains(" 2 ", Host.Get<TextMeshProUGUI>(MenuShopNoGems.Instance, "text_missing").text);
         Assert.Equal("common,0,0,0", Slot(0));
         Gems(12);
@@ -113,7 +112,7 @@ public class EconomyTests
         Launch.Menu();
         Host.Click(MenuTravelChests.Instance, "SelectChest", 2);
         Assert.Equal("show", Host.Get<Animator>(MenuTravelChests.Instance, "anim_winDesc").playedState);
-        Assert.False(Startup.Panel(UIManager.id.menuChest).activeSelf);
+        Assert.False(Launch.Shown(UIManager.id.menuChest));
         Assert.Equal("n", Slot(2));
     }
 

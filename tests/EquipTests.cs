@@ -1,4 +1,3 @@
-using Example;
 using Stubs;
 using TMPro;
 using UnityEngine;
@@ -27,7 +26,7 @@ public class EquipTests
         Host.Click(MenuPlayerEquip.Instance, "SelectEquipItem", 0);
         Assert.Equal("0lll", Get(Saving.Player.player, "itemID"));
         Assert.True(Scenes.Preview.equip_objects[0].obj[0].activeSelf);
-        Assert.True(Startup.Panel(UIManager.id.menuPlayerDetails).activeSelf);
+        Assert.True(Launch.Shown(UIManager.id.menuPlayerDetails));
     }
 
     [Fact]
@@ -64,7 +63,7 @@ public class EquipTests
         Assert.Equal("0", Get(Saving.Player.equipDetails, "eq0"));
         Assert.Equal("3.25,9.33", Get(Saving.Player.equipValues, "eq0"));
         Assert.Equal("72", Get(Saving.Player.player, "gifts"));
-        Assert.False(Startup.Panel(UIManager.id.menuPlayerUpdate).activeSelf);
+        Assert.False(Launch.Shown(UIManager.id.menuPlayerUpdate));
     }
 
     [Fact]

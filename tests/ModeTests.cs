@@ -2,7 +2,6 @@ using Xunit;
 using Stubs;
 using TMPro;
 using UnityEngine;
-using Example;
 
 public class ModeTests
 {
@@ -18,7 +17,7 @@ public class ModeTests
 
     private static bool ResultsShown()
     {
-        return Startup.Panel(UIManager.id.inGameResults).activeSelf;
+        return Launch.Shown(UIManager.id.inGameResults);
     }
 
     /// <summary>

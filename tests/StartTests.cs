@@ -3,7 +3,6 @@ using Stubs;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using Example;
 
 public class StartTests
 {
@@ -16,13 +15,13 @@ public class StartTests
     public void FirstLaunchShowsTheAgreementAndAcceptingItStartsTheTraining()
     {
         Launch.Start();
-        Assert.True(Startup.Panel(UIManager.id.menuAgreement).activeSelf);
+        Assert.True(Launch.Shown(UIManager.id.menuAgreement));
         Assert.DoesNotContain("Facebook: Init", Host.Log);
 
         Host.Click(MenuAgreement.Instance, "ApplyAgreement");
         Host.Frame();
 
-        Assert.False(Startup.Panel(UIManager.id.menuAgreement).activeSelf);
+        Assert.False(Launch.Shown(UIManager.id.menuAgreement));
         Assert.Equal(Saving.getData(Saving.Static.info, "agreeVer"), Saving.getData(Saving.Player.settings, "agreeVer"));
         Assert.Equal("11", Saving.getData(Saving.Player.settings, "gdpr"));
         Assert.Contains("Facebook: Init", Host.Log);
@@ -36,12 +35,12 @@ public class StartTests
         Host.Click(MenuAgreement.Instance, "ApplyAgreement");
         Saving.setData(Saving.Player.info, "intro", "1");
         Launch.Relaunch();
-        Assert.False(Startup.Panel(UIManager.id.menuAgreement).activeSelf);
+        Assert.False(Launch.Shown(UIManager.id.menuAgreement));
         Assert.Equal("lvl_training", SceneManager.GetActiveScene().name);
 
         Saving.setData(Saving.Player.info, "intro", "2");
         Launch.Relaunch();
-        Assert.False(Startup.Panel(UIManager.id.menuAgreement).activeSelf);
+        Assert.False(Launch.Shown(UIManager.id.menuAgreement));
         Assert.Equal("menu_scene", SceneManager.GetActiveScene().name);
     }
 
@@ -58,7 +57,7 @@ public class StartTests
         Host.Send(Scenes.FinishLine.gameObject, "OnTriggerEnter", Scenes.PlayerCollider);
         Host.Run(2);
 
-        Assert.True(Startup.Panel(UIManager.id.inGameResults).activeSelf);
+        Assert.True(Launch.Shown(UIManager.id.inGameResults));
         Assert.Equal(Localization.GetString("training"), Host.Get<TMPro.TextMeshProUGUI>(GameResults.Instance, "level_name").text);
         Assert.NotEqual("n", Saving.getData(Saving.Player.chests, "00"));
         Launch.Start(Host.DataFolder);
@@ -73,15 +72,15 @@ public class StartTests
         Host.Click(MenuTravel.Instance, "SelectLevel", "01011");
         Host.Click(MenuTravelTicket.Instance, "BuyTicket");
         Host.Click(MenuTravel.Instance, "SelectLevel", "01011");
-        Assert.True(Startup.Panel(UIManager.id.menuHelp).activeSelf);
+        Assert.True(Launch.Shown(UIManager.id.menuHelp));
 
         Host.Click(MenuTravelLevel.Instance, "SelectDifficult", 1);
-        Assert.False(Startup.Panel(UIManager.id.menuHelp).activeSelf);
+        Assert.False(Launch.Shown(UIManager.id.menuHelp));
         Assert.Equal("3", Intro);
 
         Host.Click(MenuTravelLevel.Instance, "Continue");
         Button start = Host.Get<Button>(MenuPlayer.Instance, "but_start");
-        Assert.True(Startup.Panel(UIManager.id.menuHelp).activeSelf);
+        Assert.True(Launch.Shown(UIManager.id.menuHelp));
         Assert.False(start.interactable);
         Assert.False(Host.Get<Button>(MenuPlayer.Instance, "but_skin").interactable);
 
@@ -89,7 +88,7 @@ public class StartTests
         Host.Click(MenuPlayerEquip.Instance, "SelectEquipItem", 0);
         Assert.Equal("4", Intro);
         Assert.True(start.interactable);
-        Assert.False(Startup.Panel(UIManager.id.menuHelp).activeSelf);
+        Assert.False(Launch.Shown(UIManager.id.menuHelp));
     }
 
     [Fact]
@@ -104,12 +103,12 @@ public class StartTests
         Host.Click(MenuPlayer.Instance, "Begin");
         Host.Frames(3);
         Button begin = Host.Get<Button>(GameLobby.Instance, "but_begin");
-        Assert.True(Startup.Panel(UIManager.id.menuHelp).activeSelf);
+        Assert.True(Launch.Shown(UIManager.id.menuHelp));
         Assert.False(begin.interactable);
 
         Host.Click(GameLobby.Instance, "AddLive");
         Assert.True(begin.interactable);
-        Assert.False(Startup.Panel(UIManager.id.menuHelp).activeSelf);
+        Assert.False(Launch.Shown(UIManager.id.menuHelp));
         Assert.Equal(1, PlayerPrefs.GetInt("helpLife"));
     }
 }

@@ -6,11 +6,6 @@ using Example;
 
 public class TravelTests
 {
-    private static GameObject Panel(UIManager.id id)
-    {
-        return Startup.Panel(id);
-    }
-
     private static string Text(Component label)
     {
         return label.GetComponentInChildren<TMPro.TextMeshProUGUI>().text;
@@ -37,21 +32,21 @@ public class TravelTests
     public void MenuTabsSwitchAndTheLastTabReopensAtTheNextLaunch()
     {
         Launch.Menu();
-        Assert.True(Panel(UIManager.id.menu).activeSelf);
-        Assert.True(Panel(UIManager.id.menuTravel).activeSelf);
+        Assert.True(Launch.Shown(UIManager.id.menu));
+        Assert.True(Launch.Shown(UIManager.id.menuTravel));
         Assert.Equal("30", Text(Startup.Gems[(int)CoinsManager.gemsID.menu]));
 
         Host.Click(Menu.Instance, "SelectMenu", 1);
-        Assert.False(Panel(UIManager.id.menuTravel).activeSelf);
-        Assert.True(Panel(UIManager.id.menuCups).activeSelf);
+        Assert.False(Launch.Shown(UIManager.id.menuTravel));
+        Assert.True(Launch.Shown(UIManager.id.menuCups));
         Assert.True(PlayerPrefs.HasKey("scrollLvl"));
 
         Launch.Relaunch();
-        Assert.True(Panel(UIManager.id.menuCups).activeSelf);
-        Assert.False(Panel(UIManager.id.menuTravel).activeSelf);
+        Assert.True(Launch.Shown(UIManager.id.menuCups));
+        Assert.False(Launch.Shown(UIManager.id.menuTravel));
         Host.Click(Menu.Instance, "SelectMenu", 2);
-        Assert.True(Panel(UIManager.id.menuShop).activeSelf);
-        Assert.False(Panel(UIManager.id.menuCups).activeSelf);
+        Assert.True(Launch.Shown(UIManager.id.menuShop));
+        Assert.False(Launch.Shown(UIManager.id.menuCups));
     }
 
     [Fact]
@@ -85,15 +80,15 @@ public class TravelTests
         Assert.StartsWith("9<", Text(Row(1).GetComponentInChildren<PriceGifts>()));
 
         Host.Click(MenuTravel.Instance, "SelectLevel", "01022");
-        Assert.True(Panel(UIManager.id.menuTravelTicket).activeSelf);
+        Assert.True(Launch.Shown(UIManager.id.menuTravelTicket));
         Host.Click(MenuTravelTicket.Instance, "BuyTicket");
 
-        Assert.False(Panel(UIManager.id.menuTravelTicket).activeSelf);
+        Assert.False(Launch.Shown(UIManager.id.menuTravelTicket));
         Assert.Equal("11", Saving.getData(Saving.Player.player, "gifts"));
         Assert.StartsWith("21", Saving.getData(Saving.Player.lvlStat, "data"));
         Assert.Equal("0 / 3", MenuTravel.stars_total[1].lvlStarsTotal);
         Host.Click(MenuTravel.Instance, "SelectLevel", "01022");
-        Assert.True(Panel(UIManager.id.menuTravelLevel).activeSelf);
+        Assert.True(Launch.Shown(UIManager.id.menuTravelLevel));
         Assert.Equal("20", Saving.getData("gameData"));
     }
 
@@ -106,7 +101,7 @@ public class TravelTests
 
         Host.Click(MenuTravel.Instance, "SelectLevel", "01022");
         Assert.Equal(Localization.GetString("lockLvlInfo"), Text(Host.Get<Animator>(IconInfo.Instance, "anims_i_menuTop")));
-        Assert.False(Panel(UIManager.id.menuTravelTicket).activeSelf);
+        Assert.False(Launch.Shown(UIManager.id.menuTravelTicket));
 
         Host.Click(MenuTravel.Instance, "SelectLevel", "01011");
         Host.Click(MenuTravelTicket.Instance, "BuyTicket");
@@ -121,8 +116,8 @@ public class TravelTests
         Host.Click(MenuTravel.Instance, "SelectLevel", "01022");
         Host.Click(MenuTravelTicket.Instance, "BuyTicket");
 
-        Assert.True(Panel(UIManager.id.menuShopNoGifts).activeSelf);
-        Assert.True(Panel(UIManager.id.menuTravelTicket).activeSelf);
+        Assert.True(Launch.Shown(UIManager.id.menuShopNoGifts));
+        Assert.True(Launch.Shown(UIManager.id.menuTravelTicket));
         Assert.Equal("5", Saving.getData(Saving.Player.player, "gifts"));
         Assert.StartsWith("20", Saving.getData(Saving.Player.lvlStat, "data"));
     }
@@ -144,8 +139,8 @@ public class TravelTests
         Assert.True(next.interactable);
 
         Host.Click(MenuTravelLevel.Instance, "Continue");
-        Assert.False(Panel(UIManager.id.menuTravelLevel).activeSelf);
-        Assert.True(Panel(UIManager.id.menuPlayer).activeSelf);
+        Assert.False(Launch.Shown(UIManager.id.menuTravelLevel));
+        Assert.True(Launch.Shown(UIManager.id.menuPlayer));
     }
 
     [Fact]
@@ -153,11 +148,11 @@ public class TravelTests
     {
         MenuAfterLevelOne("0");
         Host.Click(MenuTravel.Instance, "SelectLevel", "01011");
-        Assert.False(Panel(UIManager.id.menu).activeSelf);
+        Assert.False(Launch.Shown(UIManager.id.menu));
 
         Host.Click(MenuTravelLevel.Instance, "Back");
-        Assert.False(Panel(UIManager.id.menuTravelLevel).activeSelf);
-        Assert.True(Panel(UIManager.id.menu).activeSelf);
-        Assert.True(Panel(UIManager.id.menuTravel).activeSelf);
+        Assert.False(Launch.Shown(UIManager.id.menuTravelLevel));
+        Assert.True(Launch.Shown(UIManager.id.menu));
+        Assert.True(Launch.Shown(UIManager.id.menuTravel));
     }
 }
