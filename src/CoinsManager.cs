@@ -60,9 +60,7 @@ public class CoinsManager : MonoBehaviour
 
     public static void AddGems(int value)
     {
-        gems = intParse.ParseFast(Saving.getData(Saving.Player.player, "gems")) + value;
-        Saving.setData(Saving.Player.player, "gems", gems.ToString());
-        AnimateGems(false);
+        ChangeGems(value);
     }
 
     /// <summary>
@@ -70,9 +68,14 @@ public class CoinsManager : MonoBehaviour
     /// </summary>
     public static void DeductGems(int value)
     {
-        gems = intParse.ParseFast(Saving.getData(Saving.Player.player, "gems")) - value;
+        ChangeGems(-value);
+    }
+
+    private static void ChangeGems(int value)
+    {
+        gems = intParse.ParseFast(Saving.getData(Saving.Player.player, "gems")) + value;
         Saving.setData(Saving.Player.player, "gems", gems.ToString());
-        AnimateGems(true);
+        AnimateGems(value < 0);
     }
 
     /// <summary>
@@ -91,9 +94,7 @@ public class CoinsManager : MonoBehaviour
     // ===== Gifts =====
     public static void AddGifts(int value)
     {
-        gifts = SavedGifts() + value;
-        Saving.setData(Saving.Player.player, "gifts", gifts.ToString());
-        AnimateGifts(false);
+        ChangeGifts(value);
     }
 
     /// <summary>
@@ -101,9 +102,14 @@ public class CoinsManager : MonoBehaviour
     /// </summary>
     public static void DeductGifts(int value)
     {
-        gifts = SavedGifts() - value;
+        ChangeGifts(-value);
+    }
+
+    private static void ChangeGifts(int value)
+    {
+        gifts = SavedGifts() + value;
         Saving.setData(Saving.Player.player, "gifts", gifts.ToString());
-        AnimateGifts(true);
+        AnimateGifts(value < 0);
     }
 
     /// <summary>
