@@ -8,7 +8,7 @@ public class AchievementTests
     public void RunStatsReachTheSaveWhenTheGameQuits()
     {
         Launch.Level();
-        Host.Send(Scenes.Coin.gameObject, "OnTriggerEnter", Scenes.PlayerCollider);
+        Scenes.Touch(Scenes.Coin);
         Host.Send(Scenes.Breakable.gameObject, "OnTriggerEnter", Scenes.Ground);
         Host.Quit();
 

@@ -37,7 +37,7 @@ public class CupTests
         Host.Frames(3);
         Host.Run(1.5f);
         ItemCupTicket ticket = Scenes.CupTicketSpots.GetComponentInChildren<ItemCupTicket>();
-        Host.Send(ticket.gameObject, "OnTriggerEnter", Scenes.PlayerCollider);
+        Scenes.Touch(ticket);
         Assert.Equal("1120,0,0", CupOne);
         Assert.Equal("0", Saving.getData(Saving.Player.info, "cupTick"));
 
@@ -102,11 +102,11 @@ public class CupTests
         for (int gate = 0; gate < 15; gate++)
         {
             IngameTypeCheckCup path = Host.Get<IngameTypeCheckCup>(IngameTypeCheck.Instance, "currentCup");
-            Host.Send(path.CurrentTransform.gameObject, "OnTriggerEnter", Scenes.PlayerCollider);
+            Scenes.Touch(path.CurrentTransform);
         }
         Assert.Equal("done", TaskUI.Instance.GetComponent<Animator>().playedState);
 
-        Host.Send(Scenes.FinishLine.gameObject, "OnTriggerEnter", Scenes.PlayerCollider);
+        Scenes.Touch(Scenes.FinishLine);
         Host.Run(2);
         Assert.Equal("0011,15,15", CupOne);
     }

@@ -28,14 +28,6 @@ public class EconomyTests
         CoinsManager.updateGems();
     }
 
-    private static void Take(params MonoBehaviour[] objects)
-    {
-        foreach (MonoBehaviour obj in objects)
-        {
-            Host.Send(obj.gameObject, "OnTriggerEnter", Scenes.PlayerCollider);
-        }
-    }
-
     private static void Restart(string choice)
     {
         Host.Click(GamePause.Instance, "Show");
@@ -121,7 +113,7 @@ public class EconomyTests
     {
         Launch.Level();
         Host.Run(6);
-        Take(Scenes.Coin, Scenes.Checkpoints[1], Scenes.Energy, Scenes.Checkpoints[2]);
+        Scenes.Touch(Scenes.Coin, Scenes.Checkpoints[1], Scenes.Energy, Scenes.Checkpoints[2]);
         Restart("RestartPoint");
         Assert.False(Scenes.Coin.GetComponent<Collider>().enabled);
         Assert.False(Scenes.Energy.GetComponent<Collider>().enabled);

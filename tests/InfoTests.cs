@@ -85,7 +85,7 @@ public class InfoTests
         Begin();
         Collider hint = Object.FindObjectOfType<AbilityInfo>().GetComponent<Collider>();
         Assert.True(hint.enabled);
-        Host.Send(hint.gameObject, "OnTriggerEnter", Scenes.PlayerCollider);
+        Scenes.Touch(hint);
 
         Assert.Equal(3, PlayerPrefs.GetInt("abilInfo"));
         Assert.Equal(0.75f, Time.timeScale);

@@ -5,11 +5,6 @@ using UnityEngine;
 
 public class ModeTests
 {
-    private static void Enter(Component item)
-    {
-        Host.Send(item.gameObject, "OnTriggerEnter", Scenes.PlayerCollider);
-    }
-
     private static bool FinishLit()
     {
         return Scenes.FinishLine.GetComponentInChildren<ParticleSystem>().isPlaying;
@@ -25,7 +20,7 @@ public class ModeTests
     /// </summary>
     private static bool FinishWins()
     {
-        Enter(Scenes.FinishLine);
+        Scenes.Touch(Scenes.FinishLine);
         Host.Run(2);
         Assert.True(ResultsShown());
         return Saving.getData("result") == "1";
@@ -80,7 +75,7 @@ public class ModeTests
         foreach (IngameTypeCheckItem gate in Scenes.Gates)
         {
             Assert.False(FinishLit());
-            Enter(gate);
+            Scenes.Touch(gate);
         }
         Assert.True(FinishLit());
         Assert.True(FinishWins());
@@ -91,7 +86,7 @@ public class ModeTests
     {
         Launch.Level("0101", "21");
         Assert.Equal(new[] { true, false, false }, LiveGates());
-        Enter(Scenes.Gates[0]);
+        Scenes.Touch(Scenes.Gates[0]);
         Assert.Equal(new[] { false, true, false }, LiveGates());
         Assert.False(FinishWins());
     }
@@ -100,9 +95,9 @@ public class ModeTests
     public void BreakingTheCrystalQuotaLightsTheFinishAndWins()
     {
         Launch.Level("0101", "31");
-        Enter(Crystals()[0]);
+        Scenes.Touch(Crystals()[0]);
         Assert.False(FinishLit());
-        Enter(Crystals()[1]);
+        Scenes.Touch(Crystals()[1]);
         Assert.True(FinishLit());
         Assert.True(FinishWins());
     }
@@ -111,8 +106,8 @@ public class ModeTests
     public void TheHardCrystalQuotaIsHigherAndFinishingShortOfItFails()
     {
         Launch.Level("0101", "33");
-        Enter(Crystals()[0]);
-        Enter(Crystals()[1]);
+        Scenes.Touch(Crystals()[0]);
+        Scenes.Touch(Crystals()[1]);
         Assert.False(FinishLit());
         Assert.False(FinishWins());
     }
@@ -122,7 +117,7 @@ public class ModeTests
     {
         Launch.Level("0101", "01");
         Host.Run(1);
-        Enter(Scenes.FinishLine);
+        Scenes.Touch(Scenes.FinishLine);
         Assert.Equal("1", Saving.getData("result"));
         Host.Run(1.4f);
         Assert.False(ResultsShown());

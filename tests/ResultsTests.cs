@@ -6,11 +6,6 @@ using UnityEngine.SceneManagement;
 
 public class ResultsTests
 {
-    private static void Enter(Component item)
-    {
-        Host.Send(item.gameObject, "OnTriggerEnter", Scenes.PlayerCollider);
-    }
-
     /// <summary>
     /// Launch.Cup with a saved record and task state for cup 01.
     /// </summary>
@@ -26,7 +21,7 @@ public class ResultsTests
 
     private static void Finish()
     {
-        Enter(Scenes.FinishLine);
+        Scenes.Touch(Scenes.FinishLine);
         Host.Run(2);
     }
 
@@ -75,7 +70,7 @@ public class ResultsTests
     public void LeavingFromThePauseFailsTheRunWithOnlyTheCollectedGifts()
     {
         Launch.Level("0101", "01");
-        Enter(Scenes.Coin);
+        Scenes.Touch(Scenes.Coin);
         Host.Click(GamePause.Instance, "Show");
         Host.Click(GamePause.Instance, "ToMenu");
         Host.Run(2);
@@ -140,7 +135,7 @@ public class ResultsTests
     public void DoublingGiftsCreditsTheRunsGiftsAndBonusAgain()
     {
         Launch.Level("0101", "01");
-        Enter(Scenes.Coin);
+        Scenes.Touch(Scenes.Coin);
         Finish();
         Host.Click(GameResults.Instance, "DoubleGifts");
         Host.Run(3);
@@ -154,7 +149,7 @@ public class ResultsTests
     {
         Launch.Level("0101", "01");
         Saving.setData(Saving.Player.info, "2x", "1");
-        Enter(Scenes.Coin);
+        Scenes.Touch(Scenes.Coin);
         Finish();
         Assert.Equal("62", Player("gifts"));
         Assert.False(Host.Get<GameObject>(GameResults.Instance, "but_2x").activeSelf);
@@ -185,7 +180,7 @@ public class ResultsTests
         {
             if (gate.GetComponent<SphereCollider>().enabled && gate.GetComponentInParent<IngameTypeCheckCup>() != null)
             {
-                Enter(gate);
+                Scenes.Touch(gate);
                 return;
             }
         }

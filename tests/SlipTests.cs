@@ -52,7 +52,7 @@ public class SlipTests
         Saving.setData("cup", "1101");
         Host.Click(MenuPlayer.Instance, "Begin");
         Host.Run(2);
-        Host.Send(Scenes.FinishLine.gameObject, "OnTriggerEnter", Scenes.PlayerCollider);
+        Scenes.Touch(Scenes.FinishLine);
         Host.Run(2);
         Assert.Equal("13", Saving.getData(Saving.Player.cupStat, "01").Substring(2, 2));
     }
@@ -62,7 +62,7 @@ public class SlipTests
     {
         Launch.Level("0101", "31");
         Host.Run(1);
-        Host.Send(Scenes.Crystal.gameObject, "OnTriggerEnter", Scenes.PlayerCollider);
+        Scenes.Touch(Scenes.Crystal);
         Assert.Equal(1, Host.Get<ParticleSystem>(PlayerFlow.Instance, "particle_crystal").playCount);
     }
 

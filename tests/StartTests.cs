@@ -54,7 +54,7 @@ public class StartTests
         Assert.Equal("show_long", IntroFlow.Instance.transform.GetChild(2).GetComponent<Animator>().playedState);
         Assert.Equal("1", Intro);
 
-        Host.Send(Scenes.FinishLine.gameObject, "OnTriggerEnter", Scenes.PlayerCollider);
+        Scenes.Touch(Scenes.FinishLine);
         Host.Run(2);
 
         Assert.True(Launch.Shown(UIManager.id.inGameResults));

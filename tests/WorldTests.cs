@@ -4,11 +4,6 @@ using Xunit;
 
 public class WorldTests
 {
-    private static void Touch(Component item)
-    {
-        Host.Send(item.gameObject, "OnTriggerEnter", Scenes.PlayerCollider);
-    }
-
     private static void Restart(Component screen, string choice)
     {
         Host.Click(screen, "Restart");
@@ -21,10 +16,10 @@ public class WorldTests
         Launch.Level();
         Host.Run(6);
         int time = IngameTypeTime.Instance.TimeLeft;
-        Touch(Scenes.Coin);
-        Touch(Scenes.TimeBonus);
-        Touch(Scenes.SpeedBoost);
-        Touch(Scenes.Bomb);
+        Scenes.Touch(Scenes.Coin);
+        Scenes.Touch(Scenes.TimeBonus);
+        Scenes.Touch(Scenes.SpeedBoost);
+        Scenes.Touch(Scenes.Bomb);
 
         Assert.Equal(1, CoinsManager.gifts_ingame);
         Assert.Equal("1", Host.Get<TMPro.TextMeshPro>(GiftsUI_ingame.Instance, "text").text);
@@ -40,12 +35,12 @@ public class WorldTests
         Host.Run(6);
         Host.Set(Scenes.Coin, "restore_time", 1f);
         Collider coin = Scenes.Coin.GetComponent<Collider>();
-        Touch(Scenes.Coin);
+        Scenes.Touch(Scenes.Coin);
         Assert.False(coin.enabled);
         Host.Run(1.1f);
         Assert.True(coin.enabled);
 
-        Touch(Scenes.Coin);
+        Scenes.Touch(Scenes.Coin);
         Host.Run(1.1f);
         Assert.False(coin.enabled);
     }
@@ -56,7 +51,7 @@ public class WorldTests
         Launch.Level("0101", "31");
         Host.Run(6);
         Host.Send(Scenes.Player, "OnTriggerEnter", Scenes.Ground);
-        Touch(Scenes.Coin);
+        Scenes.Touch(Scenes.Coin);
         Assert.Equal(0, CoinsManager.gifts_ingame);
     }
 
@@ -71,7 +66,7 @@ public class WorldTests
         Host.Run(1.5f);
         Assert.True(PlayerAbil.Instance.Power < 100);
 
-        Touch(Scenes.Energy);
+        Scenes.Touch(Scenes.Energy);
         Assert.Equal(100, PlayerAbil.Instance.Power);
     }
 
@@ -80,7 +75,7 @@ public class WorldTests
     {
         Launch.Level("0101", "31");
         Host.Run(6);
-        Touch(Scenes.Breakable);
+        Scenes.Touch(Scenes.Breakable);
         Host.Run(2);
 
         Assert.Equal("2", LevelTests.Player("lives"));
@@ -96,9 +91,9 @@ public class WorldTests
         LevelTests.Play("31", "lives=1");
         Host.Click(GameLobby.Instance, "Begin");
         Host.Run(6);
-        Touch(Scenes.Boulder);
+        Scenes.Touch(Scenes.Boulder);
         Host.Run(1);
-        Touch(Scenes.Boulder);
+        Scenes.Touch(Scenes.Boulder);
         Host.Run(2);
 
         Assert.Equal("0", LevelTests.Player("lives"));
@@ -116,7 +111,7 @@ public class WorldTests
         Assert.True(PlayerAbil4.isProtected);
 
         Host.Send(Scenes.IceTrap.GetComponentInChildren<TrapIceTrigger>().gameObject, "OnTriggerEnter");
-        Touch(Scenes.IceTrap);
+        Scenes.Touch(Scenes.IceTrap);
 
         Assert.Equal("3", LevelTests.Player("lives"));
         Assert.False(Scenes.IceTrap.GetComponent<Collider>().enabled);
@@ -127,11 +122,11 @@ public class WorldTests
     {
         Launch.Level("0101", "31");
         Host.Run(6);
-        Touch(Scenes.IceTrap);
+        Scenes.Touch(Scenes.IceTrap);
         Assert.Equal("3", LevelTests.Player("lives"));
 
         Host.Send(Scenes.IceTrap.GetComponentInChildren<TrapIceTrigger>().gameObject, "OnTriggerEnter");
-        Touch(Scenes.IceTrap);
+        Scenes.Touch(Scenes.IceTrap);
         Assert.Equal("2", LevelTests.Player("lives"));
     }
 
@@ -171,7 +166,7 @@ public class WorldTests
     {
         Launch.Level("0101", "31");
         Host.Run(6);
-        Touch(Scenes.Checkpoints[1]);
+        Scenes.Touch(Scenes.Checkpoints[1]);
         Assert.Equal("1", Saving.getData("startPos"));
 
         Host.Click(GamePause.Instance, "Show");
@@ -191,8 +186,8 @@ public class WorldTests
         Launch.Level("0101", "31");
         Host.Run(6);
         Collider coin = Scenes.Coin.GetComponent<Collider>();
-        Touch(Scenes.Coin);
-        Touch(Scenes.Checkpoints[1]);
+        Scenes.Touch(Scenes.Coin);
+        Scenes.Touch(Scenes.Checkpoints[1]);
         Host.Send(Scenes.Breakable.gameObject, "OnTriggerEnter", Scenes.Ground);
         Host.Send(Scenes.FallingTree.gameObject, "OnTriggerEnter");
 
@@ -227,7 +222,7 @@ public class WorldTests
     {
         LevelTests.Play("31", "gems=4");
         Host.Run(6);
-        Touch(Scenes.Checkpoints[1]);
+        Scenes.Touch(Scenes.Checkpoints[1]);
         Host.Send(Scenes.Player, "OnCollisionEnter", new Collision(Scenes.GroundWarning));
         Host.Run(2);
         GameObject paid = Host.Get<GameObject>(GameRestart.Instance, "but_restart");

@@ -67,6 +67,17 @@ public static class Scenes
     }
 
     /// <summary>
+    /// The player runs into each object in turn: its OnTriggerEnter with the player's collider.
+    /// </summary>
+    public static void Touch(params Component[] items)
+    {
+        foreach (Component item in items)
+        {
+            Host.Send(item.gameObject, "OnTriggerEnter", PlayerCollider);
+        }
+    }
+
+    /// <summary>
     /// Registers "menu_scene", "lvl_training", "lvl_01".."lvl_50" (the level list's 50 entries) and
     /// "cup_1".."cup_9".
     /// </summary>
