@@ -65,6 +65,8 @@ public class GameInfo : MonoBehaviour
             lvl = intParse.ParseFast(tempString.Substring(2, 2));
                         
             isCup = false;
+            isTask = false;
+            isTaskDone = false;
         }
         else // its cup
         {

@@ -87,10 +87,10 @@ public class GamePause : MonoBehaviour
     }
 
     /// <summary>
-    /// Applies the saved quality, sound and music settings at load and syncs both the ingame and
-    /// menu checkboxes.
+    /// Applies the saved quality, sound and music settings at load (and at a cloud reload) and syncs
+    /// both the ingame and menu checkboxes.
     /// </summary>
-    private void Start()
+    public void Start()
     {
         UpdateQuality();
 

@@ -277,6 +277,9 @@ public class GameResults : MonoBehaviour
 
             cupStatSave += "," + best_res.ToString() + "," + total_res.ToString();
             Saving.setData(Saving.Player.cupStat, cupNum, cupStatSave);
+            // The run's task follows the save again, so a restart from a checkpoint cannot win it
+            // twice.
+            GameInfo.UpdateInfo();
 
 
             // The best score is reported only on a record or when the saved first flag is "0". The

@@ -87,8 +87,17 @@ public class IngameTypeCheck : MonoBehaviour
             Finish.Activate(false);
         }
 
-        // In a cup run this also lights a fixed gate by index, alongside the first cup path.
-        checkPoints[currentCheckpoint].Activate(true);
+        // In a cup run this also lights a fixed gate by index, alongside the first cup path. A
+        // level restored past its last gate lights the finish instead, as NextCheckpoint does.
+        if (currentCheckpoint < checkPoints.Length)
+        {
+            checkPoints[currentCheckpoint].Activate(true);
+        }
+        else if (!GameInfo.IsCup)
+        {
+            Finish.Activate(true);
+            return;
+        }
         mesh_arrow.enabled = true;
         enabled = true;
     }

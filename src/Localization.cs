@@ -64,19 +64,27 @@ public class Localization : MonoBehaviour
 
     /// <summary>
     /// A language button of the menuLanguage panel, with a SystemLanguage name ("English",
-    /// "Russian"): saves it and shows every text again in it, the labels and the level and cup
-    /// names.
+    /// "Russian"): saves it and shows every text again in it.
     /// </summary>
     public void SelectLanguage(string language)
     {
         AudioManager.Instance.PlayUI(0);
         Saving.setData(Saving.Player.settings, "lang", language);
+        ShowTexts();
+    }
 
+    /// <summary>
+    /// Shows every text again in the saved language: the labels, the level and cup names and the
+    /// level prices.
+    /// </summary>
+    public static void ShowTexts()
+    {
         foreach (LangText text in FindObjectsOfType(typeof(LangText)))
         {
             text.Refresh();
         }
         MenuTravel.Instance.UpdateLvlNames();
+        MenuTravel.Instance.UpdateLvls();
         MenuCups.Instance.UpdateLvlNames();
     }
 }

@@ -101,6 +101,7 @@ public class MenuChest : MonoBehaviour {   //Work on chest selection UI
             }else{  //Otherwise
                 text_timeDesc.text = Localization.GetString("timeWait");  //Update time text
                 timer.SetTimer(intParse.ParseFast(Saving.getData(Saving.Static.staticValues, "ch" + chest.type.ToString())));  //Update timer
+                price_gems.UpdatePrice(GemsTime.GetGemsPrice(intParse.ParseFast(Saving.getData(Saving.Static.staticValues, "ch" + chest.type.ToString()))));  //Update gems price of the full wait
             }
         }else{   //If chest has been unlocked
             if (chest.timeFinished){   //If chest had been unlocked, waited, and now waiting player to open
@@ -120,14 +121,14 @@ public class MenuChest : MonoBehaviour {   //Work on chest selection UI
                     return;
                 }else{   //If timer is online
                     text_timeDesc.text = Localization.GetString("timeLeft");   //Update time text
-                    // Time left is start plus duration minus now. Unsigned subtraction wraps to a
-                    // huge value if now passes the end, and the int cast that follows turns that
-                    // into a wrong number.
-                    chestTime = (chest.startTime + ulong.Parse(Saving.getData(Saving.Static.staticValues, "ch" + chest.type.ToString()))) - TimeManager.OfflineTime;
+                    // Time left is start plus duration minus now, held at 0 once now passes the end.
+                    chestTime = chest.startTime + ulong.Parse(Saving.getData(Saving.Static.staticValues, "ch" + chest.type.ToString()));
+                    chestTime = chestTime > TimeManager.OfflineTime ? chestTime - TimeManager.OfflineTime : 0;
                     //Calculate how much time left
 
                     timer.SetTimer((int)chestTime);  //Update time left
                     timer.StartTimer();   //Start count the time left
+                    price_gems.UpdatePrice(GemsTime.GetGemsPrice((int)chestTime));  //Update gems price of the time left
                 }
             }
         } 

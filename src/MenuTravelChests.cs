@@ -114,6 +114,7 @@ public class MenuTravelChests : MonoBehaviour
         {
             anim_chests[id].Play("empty");
             anim_chests[id].Play("no");
+            timers[id].HideTimer();
             anim_chests[id].SetBool("active", false);
             anim_chests[id].SetTrigger("Normal");
         }

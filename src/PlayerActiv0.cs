@@ -26,12 +26,11 @@ public class PlayerActiv0 : MonoBehaviour
         col = rb.GetComponent<SphereCollider>();
     }
 
-    private void OnEnable()
+    // Start, after every equipped part's Awake, so the multiplier item is found in any slot order.
+    private void Start()
     {
         if(PlayerActiv4.Instance != null)
         {
-            // The multiplier item's Awake must run before this OnEnable, or the radius is
-            // unscaled.
             col.radius = float.Parse(Saving.getData(Saving.Player.equipValues, "eq5")) * PlayerActiv4.Instance.MultiPower;
         } else
         {

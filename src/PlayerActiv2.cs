@@ -40,7 +40,7 @@ public class PlayerActiv2 : MonoBehaviour
         snd.Play();
     }
 
-    private void OnEnable()
+    private void Start()
     {
         if(PlayerActiv4.Instance != null)
         {

@@ -170,9 +170,10 @@ public class ServiceManager : MonoBehaviour
     }
 
     /// <summary>
-    /// The cloud save is bound to this device, stored and read again, then the scene is loaded
-    /// afresh so every screen and manager reads it. Nothing is saved before PrepareData, since
-    /// that would write the old data over it.
+    /// The cloud save is bound to this device, stored and read again, with the purchases listed on
+    /// this device replayed into it. Its sound, music, quality and language apply at once, then the
+    /// scene is loaded afresh so every screen and manager reads it. Nothing is saved before
+    /// PrepareData, since that would write the old data over it.
     /// </summary>
     private void OnCloudReload(string data)
     {
@@ -180,8 +181,14 @@ public class ServiceManager : MonoBehaviour
         {
             Saving.updateAppID(ref data);
             PlayerPrefs.SetString("playerData", data);
+            if (!string.IsNullOrEmpty(PlayerPrefs.GetString("restoreList")))
+            {
+                PlayerPrefs.SetInt("restore", 1);
+            }
             PlayerPrefs.Save();
             Saving.PrepareData();
+            GamePause.Instance.Start();
+            Localization.ShowTexts();
             ScenesManager.Instance.loadScene(ScenesManager.CurrentSceneName);
         }
         UIManager.HideUI(UIManager.id.loadIndicator);

@@ -70,10 +70,34 @@ public class ChestTests
         Assert.False(ChestsManager.ChestAvailable(1));
         Host.Click(MenuChestOpen.Instance, "Done");
         Tap(0);
+        // 9800 s left at 900 s a gem.
+        Assert.Equal("11<sprite=0>", Host.Get<PriceGems>(MenuChest.Instance, "price_gems").text_price.text);
         Host.Click(MenuChest.Instance, "OpemChestGems");
         Assert.False(ChestsManager.ChestAvailable(0));
-        // 9800 s left at 900 s a gem.
         Assert.Equal(30 - 11, CoinsManager.gems);
+    }
+
+    [Fact]
+    public void AChestOpenedEarlyLeavesItsSlotEmptyWhenItsTimeWouldHaveRunOut()
+    {
+        Launch.Menu();
+        Slot(0, "common,0,0," + (Now() - 10800 + 2));
+        Launch.Relaunch();
+        Tap(0);
+        Host.Click(MenuChest.Instance, "OpemChestGems");
+        Host.Click(MenuChestOpen.Instance, "Done");
+        Host.Run(3);
+        Assert.False(ChestsManager.ChestAvailable(0));
+    }
+
+    [Fact]
+    public void AChestPastItsEndShowsNoTimeLeftBeforeItsSlotMarksItFinished()
+    {
+        Launch.Menu();
+        Slot(0, "common,0,0," + (Now() - 20000));
+        Tap(0);
+        Assert.Equal("00:00:00", Host.Get<Timer>(MenuChest.Instance, "timer").GetComponent<TextMeshProUGUI>().text);
+        Assert.Equal("0<sprite=0>", Host.Get<PriceGems>(MenuChest.Instance, "price_gems").text_price.text);
     }
 
     [Fact]

@@ -187,6 +187,16 @@ public class LevelTests
     }
 
     [Fact]
+    public void TheMultiplierScalesTheMagnetAndThePushPartInAnEarlierSlot()
+    {
+        Play("31", "itemID=579n");
+        Host.Run(1);
+        // eq5 "0.5" and eq7 "5" times the multiplier 1 + eq9 "0.5" / 100.
+        Assert.Equal(0.5f * 1.005f, ((SphereCollider)Scenes.MagnetCollider).radius, 4);
+        Assert.Equal(5f * 1.005f, Host.Get<float>(PlayerActiv2.Instance, "power"), 4);
+    }
+
+    [Fact]
     public void TheIceGripPartAndTheMultiplierSetTheTurnOnIce()
     {
         Play("31", "itemID=n69n");

@@ -69,6 +69,24 @@ public class ModeTests
     }
 
     [Fact]
+    public void ARestartFromACheckpointAfterTheLastGateResumesWithTheFinishLit()
+    {
+        Launch.Level("0101", "21");
+        foreach (IngameTypeCheckItem gate in Scenes.Gates)
+        {
+            Scenes.Touch(gate);
+        }
+        Scenes.Touch(Scenes.Checkpoints[1]);
+        Host.Click(GamePause.Instance, "Show");
+        Host.Click(GamePause.Instance, "Restart");
+        Host.Click(GameRestart.Instance, "RestartPoint");
+        Host.Run(1);
+
+        Assert.Equal(1f, Time.timeScale);
+        Assert.True(FinishLit());
+    }
+
+    [Fact]
     public void PassingTheGatesInOrderLightsTheFinishAndWins()
     {
         Launch.Level("0101", "21");

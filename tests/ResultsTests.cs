@@ -174,6 +174,40 @@ public class ResultsTests
         Assert.Equal('1', Saving.getData(Saving.Player.cupStat, "01")[2]);
     }
 
+    [Fact]
+    public void ADoneCupTaskOpensItsChestOnceEvenAfterACheckpointRestart()
+    {
+        Cup("1201", "1120,0,0");
+        for (int i = 0; i < 15; i++)
+        {
+            PassLiveCupGate();
+        }
+        Scenes.Touch(Scenes.Checkpoints[1]);
+        Finish();
+        Host.Run(5);
+        Host.Click(MenuChestOpen.Instance, "Done");
+
+        Host.Click(GameResults.Instance, "Restart");
+        Host.Click(GameRestart.Instance, "RestartPointAd");
+        Finish();
+        Assert.False(Launch.Shown(UIManager.id.menuChestOpen));
+        Assert.Equal("11", Saving.getData(Saving.Player.cupStat, "01").Substring(2, 2));
+    }
+
+    [Fact]
+    public void AnOpenCupTaskIsNotShownInTheNextTravelLevel()
+    {
+        Cup("1101", "1120,0,0");
+        ScenesManager.Instance.loadScene("menu_scene");
+        Host.Frames(2);
+        Saving.setData("lvl", "0101");
+        Saving.setData("gameData", "11");
+        Host.Click(MenuPlayer.Instance, "Begin");
+        Host.Frames(3);
+        Host.Run(6);
+        Assert.Null(TaskUI.Instance.GetComponent<Animator>().playedState);
+    }
+
     private static void PassLiveCupGate()
     {
         foreach (IngameTypeCheckItem gate in Object.FindObjectsOfType(typeof(IngameTypeCheckItem)))

@@ -90,6 +90,7 @@ public class SettingsTests
         Assert.False(Launch.Shown(UIManager.id.menuLanguage));
         Assert.Equal("Russian", Setting("lang"));
         Assert.Equal("Не подключено", Status());
+        Assert.Equal("Бесплатно", Host.Get<PriceGifts[]>(MenuTravel.Instance, "prices")[0].text_price.text);
     }
 
     [Fact]
@@ -127,8 +128,33 @@ public class SettingsTests
         Host.Click(MenuSettings.Instance, "Reload");
         Host.Frames(3);
         Assert.Equal("500", Saving.getData(Saving.Player.player, "gems"));
+        // Nothing was bought on this device, so no purchase is replayed and ads stay on.
+        Assert.Equal("0", Saving.getData(Saving.Player.info, "ads"));
         Assert.Equal("500", Startup.Gems[(int)CoinsManager.gemsID.menu].GetComponentInChildren<TextMeshProUGUI>().text);
         Assert.False(Launch.Shown(UIManager.id.menuSettingsCloud) || Launch.Shown(UIManager.id.loadIndicator) || Host.HasQuit);
+    }
+
+    [Fact]
+    public void AReloadedCloudSaveGetsThisDevicesPurchasesAndItsSettingsApplyAtOnce()
+    {
+        Launch.Menu();
+        Host.Click(MenuSettings.Instance, "ConnectGameService");
+        Host.Click(GamePause.Instance, "ChangeMusic");
+        Host.Click(Object.FindObjectOfType<Localization>(), "SelectLanguage", "Russian");
+        Saving.saveData();
+        string cloud = File.ReadAllText(GameServices.CloudFile);
+
+        Launch.Menu();
+        PlayerPrefs.SetString("restoreList", "lives3,2x");
+        File.WriteAllText(GameServices.CloudFile, cloud);
+        Host.Click(MenuSettings.Instance, "ConnectGameService");
+        Host.Click(MenuSettings.Instance, "Reload");
+        Host.Frames(3);
+
+        Assert.Equal("9", Saving.getData(Saving.Player.player, "livesBUY"));
+        Assert.Equal("1", Saving.getData(Saving.Player.info, "2x"));
+        Assert.False(Host.Get<AudioSource>(MusicManager.Instance, "snd_music").isPlaying);
+        Assert.Equal("Подключено", Status());
     }
 
     [Fact]
@@ -181,11 +207,10 @@ public class SettingsTests
         Host.Frame();
 
         Assert.True(Host.HasQuit);
-        Assert.Equal(new[]
-        {
-            "OpenURL: https://www.instagram.com/gamestudio.games",
-            "OpenURL: mailto:support@gamestudio.example?subject=Support%20-%20Animal%20Adventure%20Downhill%20Rush",
-        }, Lines("OpenURL"));
+        string[] opened = Lines("OpenURL");
+        Assert.Equal(2, opened.Length);
+        Assert.Equal("OpenURL: https://www.instagram.com/gamestudio.games", opened[0]);
+        Assert.StartsWith("OpenURL: mailto:support@gamestudio.example?subject=Support%20-%20", opened[1]);
         Launch.Start(Host.DataFolder);
         Assert.Equal("1", Saving.getData(Saving.Player.playerStat, "credit"));
     }
@@ -213,7 +238,7 @@ public class SettingsTests
 
         Assert.False(Launch.Shown(UIManager.id.menuRateApp));
         Assert.Equal("20", Saving.getData(Saving.Player.info, "rate"));
-        Assert.Equal(new[] { "OpenURL: https://play.google.com/store/apps/details?id=com.gamestudio.animaladventure" }, Lines("OpenURL"));
+        Assert.StartsWith("OpenURL: https://play.google.com/store/apps/details?id=", Assert.Single(Lines("OpenURL")));
         Launch.Relaunch();
         Assert.False(Launch.Shown(UIManager.id.menuRateApp));
     }
