@@ -100,8 +100,9 @@ public class MenuChest : MonoBehaviour {   //Work on chest selection UI
                 price_gems.UpdatePrice(intParse.ParseFast(Saving.getData(Saving.Static.shopPrices, "chest" + chest.id.ToString())));  //Update gems chest price
             }else{  //Otherwise
                 text_timeDesc.text = Localization.GetString("timeWait");  //Update time text
-                timer.SetTimer(intParse.ParseFast(Saving.getData(Saving.Static.staticValues, "ch" + chest.type.ToString())));  //Update timer
-                price_gems.UpdatePrice(GemsTime.GetGemsPrice(intParse.ParseFast(Saving.getData(Saving.Static.staticValues, "ch" + chest.type.ToString()))));  //Update gems price of the full wait
+                chestTime = ulong.Parse(Saving.getData(Saving.Static.staticValues, "ch" + chest.type.ToString()));  //The full wait
+                timer.SetTimer((int)chestTime);  //Update timer
+                price_gems.UpdatePrice(GemsTime.GetGemsPrice((int)chestTime));  //Update gems price of the full wait
             }
         }else{   //If chest has been unlocked
             if (chest.timeFinished){   //If chest had been unlocked, waited, and now waiting player to open
