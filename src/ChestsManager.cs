@@ -44,6 +44,7 @@ public static class ChestsManager
         switch (id)
         {
             case 3:
+            case 7:
                 chest.type = chestType.free;
                 chest.timeFinished = true;
                 break;
@@ -55,10 +56,6 @@ public static class ChestsManager
                 break;
             case 6:
                 chest.type = chestType.task;
-                chest.timeFinished = true;
-                break;
-            case 7:
-                chest.type = chestType.free;
                 chest.timeFinished = true;
                 break;
             default:
