@@ -296,8 +296,8 @@ namespace Example
                 Label<TextMeshProUGUI>("State", item.gameObject);
                 Label<TextMeshProUGUI>("Level", item.gameObject);
                 GameObject icon = Host.Create("Icon", item.gameObject);
-                icon.AddComponent<Image>();
                 icon.AddComponent<EquipSprite>();
+                Host.Create("Image", icon).AddComponent<Image>().sprite = new Sprite();
                 item.gameObject.AddComponent<EquipItem>();
             }
             Button improve = Badge("Improve", equip);

@@ -33,8 +33,11 @@ public class Checkpoint : MonoBehaviour
             // re-enables it.
             sphereCollider.enabled = false;
             // Speeding up the simulation lets live particles finish quickly after emission stops.
-            prt_main.simulationSpeed = 10;
-            prt.Stop(true, ParticleSystemStopBehavior.StopEmitting);  
+            if (prt != null)
+            {
+                prt_main.simulationSpeed = 10;
+                prt.Stop(true, ParticleSystemStopBehavior.StopEmitting);  
+            }
             IngameFlow.Instance.SetCheckpoint();
             PlayerFlow.Instance.PlayParticleCheckpoint();
             CameraManager.Instance.ShowMessage(2);
@@ -48,8 +51,11 @@ public class Checkpoint : MonoBehaviour
         if (sphereCollider != null)
         {
             sphereCollider.enabled = true;
-            prt_main.simulationSpeed = 1f;
-            prt.Play();
+            if (prt != null)
+            {
+                prt_main.simulationSpeed = 1f;
+                prt.Play();
+            }
         }
     }
 }

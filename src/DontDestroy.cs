@@ -23,6 +23,6 @@ public class DontDestroy : MonoBehaviour
 
     public void DestroyObject()
     {
-        Destroy(this);
+        Destroy(gameObject);
     }
 }

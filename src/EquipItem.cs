@@ -1,3 +1,4 @@
+using System.Globalization;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -67,29 +68,29 @@ public class EquipItem : MonoBehaviour
             if (lvl == 19)
             {
                 tempString = Saving.getData(Saving.Static.equipFinalVal, "eq" + equipSelection);
-                equipMul = float.Parse(equipSelection < 5 ? tempString.Substring(0, tempString.IndexOf(",", System.StringComparison.Ordinal)) : tempString);
+                equipMul = float.Parse(equipSelection < 5 ? tempString.Substring(0, tempString.IndexOf(",", System.StringComparison.Ordinal)) : tempString, CultureInfo.InvariantCulture);
                 tempString = Saving.getData(Saving.Player.equipValues, "eq" + equipSelection);
                 if (equipSelection < 5)
                 {
-                    tempAddval = float.Parse(tempString.Substring(0, tempString.IndexOf(",", System.StringComparison.Ordinal)));
+                    tempAddval = float.Parse(tempString.Substring(0, tempString.IndexOf(",", System.StringComparison.Ordinal)), CultureInfo.InvariantCulture);
                 }
                 else
                 {
-                    tempAddval = float.Parse(tempString);
+                    tempAddval = float.Parse(tempString, CultureInfo.InvariantCulture);
                 }
                 finalAddval = (equipMul - tempAddval);
             }
             else
             {
                 tempString = Saving.getData(Saving.Static.equipNewVal, "eq" + equipSelection); 
-                equipMul = float.Parse(Saving.getData(Saving.Static.staticValues, "equipMul"));
+                equipMul = float.Parse(Saving.getData(Saving.Static.staticValues, "equipMul"), CultureInfo.InvariantCulture);
                 if (equipSelection < 5)
                 {
-                    tempAddval = float.Parse(tempString.Substring(0, tempString.IndexOf(",", System.StringComparison.Ordinal)));
+                    tempAddval = float.Parse(tempString.Substring(0, tempString.IndexOf(",", System.StringComparison.Ordinal)), CultureInfo.InvariantCulture);
                 }
                 else
                 {
-                    tempAddval = float.Parse(tempString);
+                    tempAddval = float.Parse(tempString, CultureInfo.InvariantCulture);
                 }
 
                 // Same diminishing step as the save migration. With equipMul 12, the step at level
@@ -125,9 +126,9 @@ public class EquipItem : MonoBehaviour
             if (lvl == 19)
             {
                 tempString = Saving.getData(Saving.Player.equipValues, "eq" + equipSelection);
-                tempAddval = float.Parse(tempString.Substring(tempString.IndexOf(",", System.StringComparison.Ordinal) + 1));
+                tempAddval = float.Parse(tempString.Substring(tempString.IndexOf(",", System.StringComparison.Ordinal) + 1), CultureInfo.InvariantCulture);
                 tempString = Saving.getData(Saving.Static.equipFinalVal, "eq" + equipSelection);
-                equipMul = float.Parse(tempString.Substring(tempString.IndexOf(",", System.StringComparison.Ordinal) + 1));                
+                equipMul = float.Parse(tempString.Substring(tempString.IndexOf(",", System.StringComparison.Ordinal) + 1), CultureInfo.InvariantCulture);                
                 // The second value goes down toward its final value, so the change is current
                 // minus final.
                 finalAddval = (tempAddval - equipMul);
@@ -135,8 +136,8 @@ public class EquipItem : MonoBehaviour
             else
             {
                 tempString = Saving.getData(Saving.Static.equipNewVal, "eq" + equipSelection);
-                equipMul = float.Parse(Saving.getData(Saving.Static.staticValues, "equipMul"));
-                tempAddval = float.Parse(tempString.Substring(tempString.IndexOf(",", System.StringComparison.Ordinal) + 1));
+                equipMul = float.Parse(Saving.getData(Saving.Static.staticValues, "equipMul"), CultureInfo.InvariantCulture);
+                tempAddval = float.Parse(tempString.Substring(tempString.IndexOf(",", System.StringComparison.Ordinal) + 1), CultureInfo.InvariantCulture);
 
                 tempFloat = 1;
                 for (int i = 0; i <= lvl; i++)

@@ -7,7 +7,7 @@ public class EquipSprite : MonoBehaviour
 
     private void Awake()
     {
-        equipImage = GetComponent<Image>();
+        equipImage = GetComponentInChildren<Image>();
     }
 
     /// <summary>

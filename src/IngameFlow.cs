@@ -270,11 +270,12 @@ public class IngameFlow : MonoBehaviour
     }
 
     /// <summary>
-    /// Cancelling the pending BeginUI_other keeps HUD parts from popping up after a crash or
-    /// restart that happens in the first seconds of a run.
+    /// Cancelling the pending BeginUI and BeginUI_other keeps controls, touch and HUD parts from
+    /// coming back after a crash or restart that happens in the first seconds of a run.
     /// </summary>
     public void HideUI()
     {
+        CancelInvoke("BeginUI");
         if (IsInvoking("BeginUI_other"))
         {
             CancelInvoke("BeginUI_other");

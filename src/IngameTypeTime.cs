@@ -54,6 +54,7 @@ public class IngameTypeTime : MonoBehaviour {  //Script for time related gamepla
         StopAllCoroutines();  //Stop running time
     }
     IEnumerator Tick(){   //Time clock
+        yield return delay; //The first second passes before the first tick
         while (isRunning){
 
             result++;  //Increase total seconds passed

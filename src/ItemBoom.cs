@@ -33,7 +33,7 @@ public class ItemBoom : MonoBehaviour
 		// Ignores all contact while the player is broken.
 		if (PlayerFlow.isPlayerBreak) return;
 		
-		if (col.CompareTag("Player"))
+		if (col.CompareTag("Player") && !isBoom)
 		{
 			isMove = false;
 			isBoom = true;

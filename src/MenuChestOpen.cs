@@ -84,11 +84,11 @@ public class MenuChestOpen : MonoBehaviour {
             items[a] = intParse.ParseFast(tempData);
             tempData = tempValues[a].Substring(tempInt + 1, tempInt2 - (tempInt + 1));
             items[a] += (Random.Range(0, intParse.ParseFast(tempData) + 1));
-            // A slot that fails its roll keeps the label text from the previous opening, but its
-            // animator is never played.
             text_items[a].text = "+" + items[a].ToString();
          } else {
             items[a] = 0;
+            // The gifts slot is shown even when its roll fails, so its label shows the zero.
+            text_items[a].text = "+0";
          }
       }
 

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
@@ -140,19 +141,19 @@ public class MenuPlayerUpdate : MonoBehaviour {
                     // 1.5+0.5 and 3-0.2 are stored as the two formatted values joined by a comma.
                     if (item_id < 5) {
 
-                        // float.Parse uses the current culture, so these strings must match the
-                        // device's decimal format.
-                        tempFloat = float.Parse(MenuPlayerEquip.equip_items[item_id].equipVal1cur) + float.Parse(MenuPlayerEquip.equip_items[item_id].equipVal1add);
+                        // Stored values use '.' on every device, so they are read in the
+                        // invariant culture.
+                        tempFloat = float.Parse(MenuPlayerEquip.equip_items[item_id].equipVal1cur, CultureInfo.InvariantCulture) + float.Parse(MenuPlayerEquip.equip_items[item_id].equipVal1add, CultureInfo.InvariantCulture);
                         tempString = NumberFormat.GetUpgradeValue(tempFloat) + ",";
 
-                        tempFloat = float.Parse(MenuPlayerEquip.equip_items[item_id].equipVal2cur) - float.Parse(MenuPlayerEquip.equip_items[item_id].equipVal2add);
+                        tempFloat = float.Parse(MenuPlayerEquip.equip_items[item_id].equipVal2cur, CultureInfo.InvariantCulture) - float.Parse(MenuPlayerEquip.equip_items[item_id].equipVal2add, CultureInfo.InvariantCulture);
                         tempString += NumberFormat.GetUpgradeValue(tempFloat);
 
                         Saving.setData(Saving.Player.equipValues, "eq" + item_id.ToString(), tempString);
 
                     } else {
                         
-                        tempFloat = float.Parse(MenuPlayerEquip.equip_items[item_id].equipVal1cur) + float.Parse(MenuPlayerEquip.equip_items[item_id].equipVal1add);
+                        tempFloat = float.Parse(MenuPlayerEquip.equip_items[item_id].equipVal1cur, CultureInfo.InvariantCulture) + float.Parse(MenuPlayerEquip.equip_items[item_id].equipVal1add, CultureInfo.InvariantCulture);
                         tempString = NumberFormat.GetUpgradeValue(tempFloat);
                         Saving.setData(Saving.Player.equipValues, "eq" + item_id.ToString(), tempString);
                     }

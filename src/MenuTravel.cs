@@ -67,7 +67,7 @@ public class MenuTravel : MonoBehaviour
 
     public void UpdateLvlNames()
     {
-        for (int i = 0; i < lvlNames.Length; i++)
+        for (int i = 0; i < anim_lvls.Length; i++)
         {
             lvlNames[i].UpdateLvlName(i + 1);
         }
@@ -83,7 +83,7 @@ public class MenuTravel : MonoBehaviour
 
         lvlInfo = Saving.getData(Saving.Player.lvlStat, "data");
 
-        for (int x = 0; x < lvlsUnlock.Length; x++)
+        for (int x = 0; x < anim_lvls.Length; x++)
         {
             UpdateLvl(x, false);
         }

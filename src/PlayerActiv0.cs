@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -31,10 +32,10 @@ public class PlayerActiv0 : MonoBehaviour
     {
         if(PlayerActiv4.Instance != null)
         {
-            col.radius = float.Parse(Saving.getData(Saving.Player.equipValues, "eq5")) * PlayerActiv4.Instance.MultiPower;
+            col.radius = float.Parse(Saving.getData(Saving.Player.equipValues, "eq5"), CultureInfo.InvariantCulture) * PlayerActiv4.Instance.MultiPower;
         } else
         {
-            col.radius = float.Parse(Saving.getData(Saving.Player.equipValues, "eq5"));
+            col.radius = float.Parse(Saving.getData(Saving.Player.equipValues, "eq5"), CultureInfo.InvariantCulture);
         }
     }
 

@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -44,10 +45,10 @@ public class PlayerActiv2 : MonoBehaviour
     {
         if(PlayerActiv4.Instance != null)
         {
-            power = float.Parse(Saving.getData(Saving.Player.equipValues, "eq7")) * PlayerActiv4.Instance.MultiPower;
+            power = float.Parse(Saving.getData(Saving.Player.equipValues, "eq7"), CultureInfo.InvariantCulture) * PlayerActiv4.Instance.MultiPower;
         } else
         {
-            power = float.Parse(Saving.getData(Saving.Player.equipValues, "eq7"));
+            power = float.Parse(Saving.getData(Saving.Player.equipValues, "eq7"), CultureInfo.InvariantCulture);
         }
     }
 

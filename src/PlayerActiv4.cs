@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -15,6 +16,6 @@ public class PlayerActiv4 : MonoBehaviour
         Instance = this;
 
         // A saved value of 20 gives a multiplier of 1.2.
-        power = 1f + float.Parse(Saving.getData(Saving.Player.equipValues, "eq9"))/100;
+        power = 1f + float.Parse(Saving.getData(Saving.Player.equipValues, "eq9"), CultureInfo.InvariantCulture)/100;
     }
 }

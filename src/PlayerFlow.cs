@@ -1,3 +1,4 @@
+using System.Globalization;
 using Cinemachine;
 using UnityEngine;
 
@@ -98,8 +99,8 @@ public class PlayerFlow : MonoBehaviour
     }
     private void Start()
     {
-        // The saved value must parse with the current culture's float format or this throws.
-        rotate_normal = float.Parse(Saving.getData(Saving.Static.player, "rotate"));
+        // The saved value is read in the invariant culture, with "." as on every device.
+        rotate_normal = float.Parse(Saving.getData(Saving.Static.player, "rotate"), CultureInfo.InvariantCulture);
     }
 
     public static int SledgeID { get { return skinData[0]; } }
@@ -190,15 +191,15 @@ public class PlayerFlow : MonoBehaviour
     {
         if (pSledgeBreak != null)
         {
-            pSledgeBreak.SetActive(false);
+            Destroy(pSledgeBreak);
         }
     }
 
     public void UpdatePlayerSpeed(int value)
     {
-        speed_normal = float.Parse(Saving.getData(Saving.Static.player, "speed" + value));
+        speed_normal = float.Parse(Saving.getData(Saving.Static.player, "speed" + value), CultureInfo.InvariantCulture);
         // The third character of the saved "cup" string is a multiplier digit for the bonus speed.
-        speed_normal += float.Parse(Saving.getData(Saving.Static.player, "speedAdd")) * float.Parse(Saving.getData("cup").Substring(2, 1));
+        speed_normal += float.Parse(Saving.getData(Saving.Static.player, "speedAdd"), CultureInfo.InvariantCulture) * float.Parse(Saving.getData("cup").Substring(2, 1), CultureInfo.InvariantCulture);
         speed = speed_normal;
     }
 
@@ -214,7 +215,7 @@ public class PlayerFlow : MonoBehaviour
                 DestroyBreakObject();
             }
 
-            rb.drag = float.Parse(Saving.getData(Saving.Static.staticValues, "15"));
+            rb.drag = float.Parse(Saving.getData(Saving.Static.staticValues, "15"), CultureInfo.InvariantCulture);
 
             angle_acceleration = angleSpeed;
 
@@ -231,14 +232,14 @@ public class PlayerFlow : MonoBehaviour
             enterIce_index = 0;
         }
 
-        speed_normal = float.Parse(Saving.getData(Saving.Static.player, "speed" + GameInfo.Difficult));
+        speed_normal = float.Parse(Saving.getData(Saving.Static.player, "speed" + GameInfo.Difficult), CultureInfo.InvariantCulture);
         if (GameInfo.IsCup)
         {
-            speed_normal += float.Parse(Saving.getData(Saving.Static.player, "speedAdd")) * float.Parse(Saving.getData("cup").Substring(2, 1));
+            speed_normal += float.Parse(Saving.getData(Saving.Static.player, "speedAdd"), CultureInfo.InvariantCulture) * float.Parse(Saving.getData("cup").Substring(2, 1), CultureInfo.InvariantCulture);
         }
         else
         {
-            speed_normal += float.Parse(Saving.getData(Saving.Static.player, "speedAdd")) * float.Parse(Saving.getData("lvl").Substring(2, 1));
+            speed_normal += float.Parse(Saving.getData(Saving.Static.player, "speedAdd"), CultureInfo.InvariantCulture) * float.Parse(Saving.getData("lvl").Substring(2, 1), CultureInfo.InvariantCulture);
         }
         speed = speed_normal;
         rotate_step = 0;
@@ -247,24 +248,24 @@ public class PlayerFlow : MonoBehaviour
         // PlayerActiv4 scales them by MultiPower.
         if (PlayerActiv1.Instance == null)
         {
-            ice_rotation = float.Parse(Saving.getData(Saving.Static.player, "iceRot"));
+            ice_rotation = float.Parse(Saving.getData(Saving.Static.player, "iceRot"), CultureInfo.InvariantCulture);
         }
         else
         {
-            if (PlayerActiv4.Instance != null) { ice_rotation = float.Parse(Saving.getData(Saving.Player.equipValues, "eq6")) * PlayerActiv4.Instance.MultiPower; }
-            else { ice_rotation = float.Parse(Saving.getData(Saving.Player.equipValues, "eq6")); }
+            if (PlayerActiv4.Instance != null) { ice_rotation = float.Parse(Saving.getData(Saving.Player.equipValues, "eq6"), CultureInfo.InvariantCulture) * PlayerActiv4.Instance.MultiPower; }
+            else { ice_rotation = float.Parse(Saving.getData(Saving.Player.equipValues, "eq6"), CultureInfo.InvariantCulture); }
         }
         if (PlayerActiv3.Instance == null)
         {
-            air_rotation = float.Parse(Saving.getData(Saving.Static.player, "airRot"));
+            air_rotation = float.Parse(Saving.getData(Saving.Static.player, "airRot"), CultureInfo.InvariantCulture);
         }
         else
         {
-            if (PlayerActiv4.Instance != null) { air_rotation = float.Parse(Saving.getData(Saving.Player.equipValues, "eq8")) * PlayerActiv4.Instance.MultiPower; }
-            else { air_rotation = float.Parse(Saving.getData(Saving.Player.equipValues, "eq8")); }
+            if (PlayerActiv4.Instance != null) { air_rotation = float.Parse(Saving.getData(Saving.Player.equipValues, "eq8"), CultureInfo.InvariantCulture) * PlayerActiv4.Instance.MultiPower; }
+            else { air_rotation = float.Parse(Saving.getData(Saving.Player.equipValues, "eq8"), CultureInfo.InvariantCulture); }
         }
 
-        acceleration_time = float.Parse(Saving.getData(Saving.Static.player, "accel"));
+        acceleration_time = float.Parse(Saving.getData(Saving.Static.player, "accel"), CultureInfo.InvariantCulture);
 
         if (PlayerActiv2.Instance != null) { PlayerActiv2.Instance.enabled = true; }
 
@@ -327,7 +328,8 @@ public class PlayerFlow : MonoBehaviour
         // Landing cancels the pending switch to air steering so grounded turn speed wins.
         if (IsInvoking(sAirRotation)) { CancelInvoke(sAirRotation); }
 
-        enableRotation();
+        // While the start delay is pending, steering stays off until it ends.
+        if (!IsInvoking("enableRotation")) { enableRotation(); }
 
         //play sound
         if (snd_move.volume < snd_move_max)
@@ -581,6 +583,7 @@ public class PlayerFlow : MonoBehaviour
                 else//Case when current_AnimTurn > -velocityTurn and current_AnimTurn < velocityTurn
                 {
                     current_AnimTurn = 0f;
+                    playerAnim.SetFloat(animTurnHash, current_AnimTurn);
                     return;
                 }
             }
@@ -629,6 +632,7 @@ public class PlayerFlow : MonoBehaviour
                 {
                     current_AnimUpDown = 0.0f;
                     isPlayerDown = false;
+                    playerAnim.SetFloat(animUpDownHash, current_AnimUpDown);
                     return;
                 }
                 playerAnim.SetFloat(animUpDownHash, current_AnimUpDown);

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using Assets.Scripts.Common;
 using UnityEngine;
 
@@ -185,8 +186,8 @@ public class Saving : MonoBehaviour
                     for (int j = 0; j < lvls; j++)
                     {
                         str = getData(Static.equipNewVal, id);
-                        equipMul = float.Parse(getData(Static.staticValues, "equipMul"));
-                        addval = float.Parse(str);
+                        equipMul = float.Parse(getData(Static.staticValues, "equipMul"), CultureInfo.InvariantCulture);
+                        addval = float.Parse(str, CultureInfo.InvariantCulture);
 
                         currentval = 1;
                         // Each step shrinks the increment. With equipMul 12 and a start of 15, the
@@ -200,10 +201,10 @@ public class Saving : MonoBehaviour
                         }
                         // Rounds through the display format so the stored value matches what the
                         // shop shows.
-                        addval = float.Parse(NumberFormat.GetUpgradeValue(sum));
+                        addval = float.Parse(NumberFormat.GetUpgradeValue(sum), CultureInfo.InvariantCulture);
                         currentval = previousval + addval;
                         str = NumberFormat.GetUpgradeValue(currentval);
-                        previousval = float.Parse(str);
+                        previousval = float.Parse(str, CultureInfo.InvariantCulture);
                     }
                     setData(Player.equipValues, id, str);
                 }

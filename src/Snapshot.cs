@@ -65,7 +65,11 @@ public class Snapshot : MonoBehaviour
     {
         yield return new WaitForEndOfFrame();
 
-        // Each call allocates a new RenderTexture, and the earlier one is not released here.
+        // Each call allocates a new RenderTexture, so the earlier one is destroyed first.
+        if (rt_point != null)
+        {
+            Destroy(rt_point);
+        }
         rt_point = new RenderTexture(512, 512, 16, RenderTextureFormat.Default);
         cam.targetTexture = rt_point;
         cam.Render();

@@ -1,3 +1,4 @@
+using System.Globalization;
 using Stubs;
 using TMPro;
 using UnityEngine;
@@ -27,6 +28,8 @@ public class EquipTests
         Assert.Equal("0lll", Get(Saving.Player.player, "itemID"));
         Assert.True(Scenes.Preview.equip_objects[0].obj[0].activeSelf);
         Assert.True(Launch.Shown(UIManager.id.menuPlayerDetails));
+        Image[] equipped = Host.Get<Image[]>(MenuPlayerEquip.Instance, "img_butEquip");
+        Assert.Same(MenuPlayerEquip.equip_items[0].GetComponentInChildren<Image>().sprite, equipped[0].sprite);
     }
 
     [Fact]
@@ -49,8 +52,28 @@ public class EquipTests
         Assert.False(Scenes.Preview.equip_objects[5].obj[0].activeSelf);
     }
 
+    /// <summary>
+    /// On a device whose locale writes a decimal comma, as the stored values never do.
+    /// </summary>
     [Fact]
     public void ImprovingAPartSpendsPartsAndGiftsAndRaisesItsValues()
+    {
+        CultureInfo device = CultureInfo.CurrentCulture;
+        CultureInfo comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+        comma.NumberFormat.NumberDecimalSeparator = ",";
+        comma.NumberFormat.NumberGroupSeparator = ".";
+        CultureInfo.CurrentCulture = comma;
+        try
+        {
+            Improve();
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = device;
+        }
+    }
+
+    private static void Improve()
     {
         Launch.Menu();
         CoinsManager.AddGifts(100);

@@ -103,6 +103,16 @@ public class LevelTests
     }
 
     [Fact]
+    public void LandingInTheStartDelayLeavesSteeringOffUntilItEnds()
+    {
+        Launch.Level("0101", "31");
+        Host.Send(Scenes.Player, "OnCollisionEnter", new Collision(Scenes.Ground));
+        Assert.Equal(0f, Host.Get<float>(PlayerFlow.Instance, "rotate_step"));
+        Host.Run(3);
+        Assert.NotEqual(0f, Host.Get<float>(PlayerFlow.Instance, "rotate_step"));
+    }
+
+    [Fact]
     public void OnlyALandingRolledPast40DegreesOrASolidObjectCrashesTheSledge()
     {
         Launch.Level("0101", "31");
@@ -121,13 +131,18 @@ public class LevelTests
     public void WarningGroundFailsTheRunWithoutTakingLives()
     {
         Launch.Level("0101", "31");
-        Host.Run(6);
+        // Before the controls come on, which stay off after the failure.
+        Host.Run(1);
         Host.Send(Scenes.Player, "OnCollisionEnter", new Collision(Scenes.GroundWarning));
-        Host.Run(2);
+        Host.Run(4);
+        Host.Touch(Left);
+        Host.Frame();
 
         Assert.True(Launch.Shown(UIManager.id.inGameResults));
         Assert.Equal("0", Saving.getData("result"));
         Assert.Equal("3", Player("lives"));
+        Assert.Equal("hide", ControlUI.Instance.GetComponent<Animator>().playedState);
+        Assert.False(ControlManager.isLeftPressed);
     }
 
     [Fact]

@@ -88,6 +88,6 @@ public class SlipTests
         Host.Frame();
         Host.Click(GamePause.Instance, "Restart");
         Host.Run(2.5f);
-        Assert.Equal(3, IngameTypeTime.Instance.Result);
+        Assert.Equal(2, IngameTypeTime.Instance.Result);
     }
 }

@@ -92,6 +92,18 @@ public class StartTests
     }
 
     [Fact]
+    public void DestroyingThePersistentRootRemovesItWithTheManagers()
+    {
+        Launch.Menu();
+        DontDestroy root = Object.FindObjectOfType<DontDestroy>();
+        GameObject persistent = root.gameObject;
+        Host.Click(root, "DestroyObject");
+        Host.Frame();
+        Assert.True(persistent == null);
+        Assert.Null(Object.FindObjectOfType<Saving>());
+    }
+
+    [Fact]
     public void LobbyLifeHintHoldsStartUntilALifeIsBought()
     {
         Launch.Menu();

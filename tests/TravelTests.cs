@@ -73,6 +73,21 @@ public class TravelTests
     }
 
     [Fact]
+    public void AListOfFewerThanFiftyLevelsIsNamedAndRefreshed()
+    {
+        Launch.Menu();
+        Launch.Relaunch(() => Host.RegisterScene(Startup.Scene, () =>
+        {
+            Startup.Build();
+            MenuTravel travel = Object.FindObjectOfType<MenuTravel>();
+            Host.Set(travel, "anim_lvls", Host.Get<Animator[]>(travel, "anim_lvls")[..10]);
+        }));
+        Assert.Equal("menu_scene", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        Assert.Equal("Level 10", MenuTravel.lvlNames[9].lvlName);
+        Assert.Equal("<sprite=0>4", MenuTravel.stars_total[3].lvlStarsTotal);
+    }
+
+    [Fact]
     public void BuyingATicketWithGiftsOpensTheLevel()
     {
         MenuAfterLevelOne("20");

@@ -19,13 +19,16 @@ public class WorldTests
         Scenes.Touch(Scenes.Coin);
         Scenes.Touch(Scenes.TimeBonus);
         Scenes.Touch(Scenes.SpeedBoost);
-        Scenes.Touch(Scenes.Bomb);
+        // A bomb goes off once until it comes back.
+        Scenes.Touch(Scenes.Bomb, Scenes.Bomb);
 
         Assert.Equal(1, CoinsManager.gifts_ingame);
         Assert.Equal("1", Host.Get<TMPro.TextMeshPro>(GiftsUI_ingame.Instance, "text").text);
         Assert.Equal(time + 5, IngameTypeTime.Instance.TimeLeft);
         Assert.True(PlayerSpeed.Instance.enabled);
         Assert.True(Host.Get<SphereCollider>(Scenes.Bomb, "col_boom").enabled);
+        Assert.Equal(1, Host.Get<ParticleSystem>(Scenes.Bomb, "prt_boom").playCount);
+        Assert.Equal(1, Host.Get<int>(Scenes.Bomb, "restore_count"));
     }
 
     [Fact]

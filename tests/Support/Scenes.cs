@@ -198,7 +198,8 @@ public static class Scenes
         Checkpoints = new Checkpoint[3];
         for (int i = 0; i < Checkpoints.Length; i++)
         {
-            GameObject point = Item("Checkpoint" + i, flow, true);
+            // The last one has no particle child, which a checkpoint allows.
+            GameObject point = Item("Checkpoint" + i, flow, i < Checkpoints.Length - 1);
             point.transform.position = new Vector3(0, 0, 100 * i);
             Checkpoints[i] = point.AddComponent<Checkpoint>();
         }
