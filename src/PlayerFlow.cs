@@ -583,8 +583,6 @@ public class PlayerFlow : MonoBehaviour
                 else//Case when current_AnimTurn > -velocityTurn and current_AnimTurn < velocityTurn
                 {
                     current_AnimTurn = 0f;
-                    playerAnim.SetFloat(animTurnHash, current_AnimTurn);
-                    return;
                 }
             }
         }
@@ -632,8 +630,6 @@ public class PlayerFlow : MonoBehaviour
                 {
                     current_AnimUpDown = 0.0f;
                     isPlayerDown = false;
-                    playerAnim.SetFloat(animUpDownHash, current_AnimUpDown);
-                    return;
                 }
                 playerAnim.SetFloat(animUpDownHash, current_AnimUpDown);
             }
