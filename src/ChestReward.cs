@@ -20,7 +20,7 @@ public class ChestReward : MonoBehaviour
     /// true means the part is taken. Parts at level "20" start as taken, and parts handed out this
     /// session are marked too.
     /// </summary>
-    private static bool[] detailsID = new bool[10];
+    private static bool[] detailsTaken = new bool[10];
     private static string[][] skins = new string[2][]; // 0 - sledge, 1 - animals
     private static int[] lockedSkin = new int[2];
     private static bool[] isSkinFull = new bool[2];
@@ -70,7 +70,7 @@ public class ChestReward : MonoBehaviour
     private static void UpdateAllDetails()
     {
         availableDetailsCount = 10;
-        for (int i = 0; i < detailsID.Length; i++)
+        for (int i = 0; i < detailsTaken.Length; i++)
         {
             UpdateDetailsID(i);
         }
@@ -78,10 +78,10 @@ public class ChestReward : MonoBehaviour
 
     public static void UpdateDetailsID(int id)
     {
-        detailsID[id] = false;
+        detailsTaken[id] = false;
         if (Saving.getData(Saving.Player.equipLvls, "eq" + id) == "20")
         {
-            detailsID[id] = true;
+            detailsTaken[id] = true;
             availableDetailsCount--;
         }
     }
@@ -95,9 +95,9 @@ public class ChestReward : MonoBehaviour
         }
 
         isDetailsFull = true;
-        for (int i = 0; i < detailsID.Length; i++)
+        for (int i = 0; i < detailsTaken.Length; i++)
         {
-            if (detailsID[i] == false)
+            if (detailsTaken[i] == false)
             {
                 isDetailsFull = false;
             }
@@ -115,8 +115,8 @@ public class ChestReward : MonoBehaviour
 
         // On a taken ID, walks one way at random and wraps between 0 and 9 until it finds a free
         // ID. This needs at least one free entry.
-        tempID = Random.Range(0, detailsID.Length);
-        if (detailsID[tempID])
+        tempID = Random.Range(0, detailsTaken.Length);
+        if (detailsTaken[tempID])
         {
             if (Random.Range(0, 2) == 0)
             {
@@ -138,9 +138,9 @@ public class ChestReward : MonoBehaviour
                 {
                     tempID = 0;
                 }
-            } while (detailsID[tempID]);            
+            } while (detailsTaken[tempID]);            
         }
-        detailsID[tempID] = true;
+        detailsTaken[tempID] = true;
 
         return tempID;
     }

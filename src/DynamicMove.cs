@@ -34,7 +34,7 @@ public class DynamicMove : MonoBehaviour
     /// <summary>
     /// Counts current collision contacts; zero means airborne, which adds extra downward push.
     /// </summary>
-    private int colIndex;
+    private int contactCount;
     private Vector3 initPos;
     private bool isRun;
 
@@ -63,12 +63,12 @@ public class DynamicMove : MonoBehaviour
 
     private void OnCollisionEnter()
     {
-        colIndex++;
+        contactCount++;
     }
 
     private void OnCollisionExit()
     {
-        colIndex--;
+        contactCount--;
     }
 
     /// <summary>
@@ -90,7 +90,7 @@ public class DynamicMove : MonoBehaviour
 
             rb.isKinematic = false;
 
-            colIndex = 0;
+            contactCount = 0;
 
             prts[0].Play();
             prts[1].Play();
@@ -151,7 +151,7 @@ public class DynamicMove : MonoBehaviour
             // 0.02 s steps, before drag.
             rb.AddRelativeForce(new Vector3(0f, 0f, move_speed), ForceMode.VelocityChange);
 
-            if (colIndex == 0)
+            if (contactCount == 0)
             {
                 // With no contacts, adds 0.4 units/s downward per step on top of gravity.
                 rb.AddForce(new Vector3(0f, -0.4f, 0f), ForceMode.VelocityChange);
@@ -179,6 +179,6 @@ public class DynamicMove : MonoBehaviour
         col_mesh.enabled = true;
 
         timer = 0f;
-        colIndex = 0;
+        contactCount = 0;
     }
 }

@@ -106,7 +106,7 @@ public class IconInfo : MonoBehaviour
     }
 
     /// <summary>
-    /// Refreshes every badge except gifts, which only changes through ShopOn and ShowOff.
+    /// Refreshes every badge except gifts, which only changes through ShopOn and ShopOff.
     /// </summary>
     public void UpdateAll()
     {
@@ -181,7 +181,7 @@ public class IconInfo : MonoBehaviour
         texts[2].text = "1";
     }
 
-    public void ShowOff()
+    public void ShopOff()
     {
         buttons[2].interactable = false;
         anim_buts[2].SetTrigger("Disabled");

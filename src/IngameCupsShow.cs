@@ -19,11 +19,11 @@ public class IngameCupsShow : MonoBehaviour
     {
         if (Saving.getData(Saving.Player.info, "cupTick") == "1")
         {
-            var mushrs = GetComponentsInChildren<Transform>();
+            var places = GetComponentsInChildren<Transform>();
             // The lower bound is 1 because element 0 of GetComponentsInChildren is this object's
             // own Transform; with no children the range is empty and Random.Range returns 1, which
             // throws.
-            Instantiate(prefabCupTicket, mushrs[Random.Range(1, mushrs.Length)]);
+            Instantiate(prefabCupTicket, places[Random.Range(1, places.Length)]);
         }
     }
 }

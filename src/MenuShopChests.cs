@@ -51,7 +51,7 @@ public class MenuShopChests : MonoBehaviour {
             timer.HideTimer();
         } else {
             anim_chests[0].Play("running");
-            IconInfo.Instance.ShowOff();
+            IconInfo.Instance.ShopOff();
             text_action.Text = string.Empty;
 
             // An OfflineTime of zero is treated as unknown time, so the timer shows its offline

@@ -160,7 +160,7 @@ public class Saving : MonoBehaviour
         {
             int lvls;
             float addval, previousval;
-            float sum = 0;
+            float increment = 0;
             float currentval;
             float equipMul;
             string str = "";
@@ -195,13 +195,13 @@ public class Saving : MonoBehaviour
                         // level.
                         for (int k = 0; k <= j; k++)
                         {
-                            sum = addval / (equipMul * currentval);
-                            addval -= sum;
+                            increment = addval / (equipMul * currentval);
+                            addval -= increment;
                             currentval -= 0.045f;
                         }
                         // Rounds through the display format so the stored value matches what the
                         // shop shows.
-                        addval = float.Parse(NumberFormat.GetUpgradeValue(sum), CultureInfo.InvariantCulture);
+                        addval = float.Parse(NumberFormat.GetUpgradeValue(increment), CultureInfo.InvariantCulture);
                         currentval = previousval + addval;
                         str = NumberFormat.GetUpgradeValue(currentval);
                         previousval = float.Parse(str, CultureInfo.InvariantCulture);
