@@ -107,8 +107,7 @@ public class AchieveManager : MonoBehaviour
 }
 
 /// <summary>
-/// Achievement ids, the index into AchieveManager.AchieveData. fullEquip stays 9, the number
-/// MenuPlayerEquip passes.
+/// Achievement ids, the index into AchieveManager.AchieveData.
 /// </summary>
 public enum achv
 {

@@ -1,6 +1,5 @@
 /// <summary>
-/// What ServiceManager.SetCloudSave does with the cloud save. Save must stay 1: Saving.saveData
-/// passes the number itself.
+/// What ServiceManager.SetCloudSave does with the cloud save.
 /// </summary>
 public enum Cloud
 {

@@ -86,7 +86,7 @@ public class GameLobby : MonoBehaviour
 
     public void AddLive()
     {
-        AudioManager.Instance.PlayUI(0);
+        AudioManager.Instance.PlayUI(AudioManager.UI.Button);
 
         CoinsManager.DeductGifts(intParse.ParseFast(Saving.getData(Saving.Static.itemsCost, "live")));
 
@@ -106,7 +106,7 @@ public class GameLobby : MonoBehaviour
 
     public void AddLiveAd()
     {
-        AudioManager.Instance.PlayUI(0);
+        AudioManager.Instance.PlayUI(AudioManager.UI.Button);
         AdsManager.Instance.ShowRewardedAD(4); // restart live adGroupID
     }
 
@@ -129,7 +129,7 @@ public class GameLobby : MonoBehaviour
 
     public void Begin()
     {
-        AudioManager.Instance.PlayUI(0);
+        AudioManager.Instance.PlayUI(AudioManager.UI.Button);
         Hide();
         IngameFlow.Instance.Begin();
 
@@ -143,7 +143,7 @@ public class GameLobby : MonoBehaviour
 
     public void ToMenu()
     {
-        AudioManager.Instance.PlayUI(0);
+        AudioManager.Instance.PlayUI(AudioManager.UI.Button);
         Hide();
         MusicManager.Instance.ChangeMusic(0);
         AdsManager.Instance.StartSimpleAD();

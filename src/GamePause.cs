@@ -180,7 +180,7 @@ public class GamePause : MonoBehaviour
     {
         if (Time.timeScale >= 1f)
         {
-            AudioManager.Instance.PlayUI(0);
+            AudioManager.Instance.PlayUI(AudioManager.UI.Button);
 
             // Stopping time freezes gameplay; Resume and ToMenu must put it back to 1.
             Time.timeScale = 0f;
@@ -262,7 +262,7 @@ public class GamePause : MonoBehaviour
 
     public void Resume()
     {
-        AudioManager.Instance.PlayUI(0);
+        AudioManager.Instance.PlayUI(AudioManager.UI.Button);
 
         Time.timeScale = 1f;
         PlayerFlow.Instance.pauseSound(false);
@@ -275,7 +275,7 @@ public class GamePause : MonoBehaviour
 
     public void ToMenu()
     {
-        AudioManager.Instance.PlayUI(0);
+        AudioManager.Instance.PlayUI(AudioManager.UI.Button);
 
         Time.timeScale = 1f;
         PlayerFlow.Instance.pauseSound(false);
@@ -286,7 +286,7 @@ public class GamePause : MonoBehaviour
 
     public void Restart()
     {
-        AudioManager.Instance.PlayUI(0);
+        AudioManager.Instance.PlayUI(AudioManager.UI.Button);
 
         // "rest" set to "0" tells the restart screen to return to the pause menu on Back.
         Saving.setData("rest", "0");

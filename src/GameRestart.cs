@@ -38,7 +38,7 @@ public class GameRestart : MonoBehaviour
 
     public void Back()
     {
-        AudioManager.Instance.PlayUI(0);
+        AudioManager.Instance.PlayUI(AudioManager.UI.Button);
         UIManager.HideUI(UIManager.id.inGameRestart);
 
         // "rest" decides the screen Back returns to; Restart in the pause screen sets it to "0".
@@ -54,7 +54,7 @@ public class GameRestart : MonoBehaviour
 
     public void RestartStart()
     {
-        AudioManager.Instance.PlayUI(0);
+        AudioManager.Instance.PlayUI(AudioManager.UI.Button);
 
         UIManager.HideUI(UIManager.id.inGameRestart);
         IngameFlow.Instance.RestartStart();
@@ -66,7 +66,7 @@ public class GameRestart : MonoBehaviour
     /// </summary>
     public void RestartPoint()
     {
-        AudioManager.Instance.PlayUI(0);
+        AudioManager.Instance.PlayUI(AudioManager.UI.Button);
 
         CoinsManager.DeductGems(intParse.ParseFast(Saving.getData(Saving.Static.itemsCost, "restPnt")));
         CoinsManager.UpdateGemsUI(CoinsManager.gemsID.ingameRestart);
@@ -77,7 +77,7 @@ public class GameRestart : MonoBehaviour
 
     public void RestartPointAd()
     {
-        AudioManager.Instance.PlayUI(0);
+        AudioManager.Instance.PlayUI(AudioManager.UI.Button);
 
         AdsManager.Instance.ShowRewardedAD(3); // restart point
     }

@@ -194,7 +194,7 @@ public class IconInfo : MonoBehaviour
     /// </summary>
     public void ShowInfo(int index)
     {
-        AudioManager.Instance.PlayUI(0);
+        AudioManager.Instance.PlayUI(AudioManager.UI.Button);
         for (var a = 0; a < anims_info.Length; a++)
         {
             if (a == index)
@@ -229,7 +229,7 @@ public class IconInfo : MonoBehaviour
 
     public void ShowInfoDetails()
     {
-        AudioManager.Instance.PlayUI(0);
+        AudioManager.Instance.PlayUI(AudioManager.UI.Button);
 
         text_top.text = Localization.GetString("detailInfo");
         // Layer -1 and normalized time 0 restart the clip from the start, so tapping again while
@@ -304,7 +304,7 @@ public class IconInfo : MonoBehaviour
 
     public void ShowInfoSkins()
     {
-        AudioManager.Instance.PlayUI(0);
+        AudioManager.Instance.PlayUI(AudioManager.UI.Button);
 
         text_top.text = Localization.GetString("skinsInfo");
         anim_i_top.Play("show", -1, 0);
@@ -312,7 +312,7 @@ public class IconInfo : MonoBehaviour
 
     public void ShowInfoSkinSled()
     {
-        AudioManager.Instance.PlayUI(0);
+        AudioManager.Instance.PlayUI(AudioManager.UI.Button);
 
         text_bottom.text = Localization.GetString("sledInfo");
         anim_i_bottom.Play("show", -1, 0);
@@ -320,7 +320,7 @@ public class IconInfo : MonoBehaviour
 
     public void ShowInfoSkinAnml()
     {
-        AudioManager.Instance.PlayUI(0);
+        AudioManager.Instance.PlayUI(AudioManager.UI.Button);
 
         text_bottom.text = Localization.GetString("anmlInfo");
         anim_i_bottom.Play("show", -1, 0);

@@ -68,7 +68,7 @@ public class Localization : MonoBehaviour
     /// </summary>
     public void SelectLanguage(string language)
     {
-        AudioManager.Instance.PlayUI(0);
+        AudioManager.Instance.PlayUI(AudioManager.UI.Button);
         Saving.setData(Saving.Player.settings, "lang", language);
         ShowTexts();
     }

@@ -31,7 +31,7 @@ public class Menu : MonoBehaviour {  //Work on main menu selection detail UI
         selectedMenu = 3;
     }
     public void SelectSettings(){   //Open settings when player press settings button
-        AudioManager.Instance.PlayUI(0);
+        AudioManager.Instance.PlayUI(AudioManager.UI.Button);
         MenuSettings.Instance.Show();
     }
 
@@ -41,7 +41,7 @@ public class Menu : MonoBehaviour {  //Work on main menu selection detail UI
             return;
         }
 
-        AudioManager.Instance.PlayUI(0);
+        AudioManager.Instance.PlayUI(AudioManager.UI.Button);
         UnselectMenu();
 
         selectedMenu = menuID;

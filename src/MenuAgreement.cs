@@ -98,7 +98,7 @@ public class MenuAgreement : MonoBehaviour {
     /// Privacy buttons.
     /// </summary>
     public void ShowPolicyDetails(bool term){
-        AudioManager.Instance.PlayUI(0);
+        AudioManager.Instance.PlayUI(AudioManager.UI.Button);
 
         if (term){
             isFirebase = true;

@@ -105,14 +105,14 @@ public class MenuCupLevel : MonoBehaviour {
    }
 
    public void SelectTypeInfo() {
-      AudioManager.Instance.PlayUI(0);
+      AudioManager.Instance.PlayUI(AudioManager.UI.Button);
       typeInfoImage.sprite = GameInfo.Instance.GetSprGameType(CupTypeID);
       typeInfoText.text = Localization.GetString("infoType" + (CupTypeID + 4).ToString());
       UIManager.ShowUI(UIManager.id.menuTravelLevelInfo);
    }
 
    public void ShowTaskDesc() {
-      AudioManager.Instance.PlayUI(0);
+      AudioManager.Instance.PlayUI(AudioManager.UI.Button);
       anim_tskDesc.Play("show");
    }
 

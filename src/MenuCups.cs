@@ -114,11 +114,11 @@ public class MenuCups : MonoBehaviour {
          IconInfo.Instance.ShowInfoLockCup();
          return;
       }
-      AudioManager.Instance.PlayUI(0);
+      AudioManager.Instance.PlayUI(AudioManager.UI.Button);
 
       cupUnlock[tempInt] = intParse.ParseFast(Saving.getData(Saving.Player.cupStat, NumberFormat.GetDouble(tempInt + 1)).Substring(2, 1));
       if(cupUnlock[tempInt] != 0) {
-         AudioManager.Instance.PlayUI(0);
+         AudioManager.Instance.PlayUI(AudioManager.UI.Button);
          Menu.Instance.HideMenu();
          MenuCupLevel.Instance.Show();
       } else {

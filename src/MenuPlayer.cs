@@ -52,7 +52,7 @@ public class MenuPlayer : MonoBehaviour
     // ===== Begin =====
     public void Begin()
     {
-        AudioManager.Instance.PlayUI(0);
+        AudioManager.Instance.PlayUI(AudioManager.UI.Button);
         MusicManager.Instance.ChangeMusic(1);
         Hide();
         AchieveManager.Instance.SaveAchievementsStatus();

@@ -123,7 +123,7 @@ public class MenuPlayerEquip : MonoBehaviour
             UnselectEquipItem();
 
             //Click sound
-            AudioManager.Instance.PlayUI(0);
+            AudioManager.Instance.PlayUI(AudioManager.UI.Button);
 
             //Update Selection int and sprite border
             equipItem_selected = equipID;
@@ -265,13 +265,13 @@ public class MenuPlayerEquip : MonoBehaviour
         }
 
         equip_items[equipItem_selected].SelectItem();
-        if (AchieveManager.AchieveData[9] == '0')
+        if (AchieveManager.AchieveData[(int)achv.fullEquip] == '0')
         {
             if (equippedInfo.Contains("n") == false && equippedInfo.Contains("l") == false)
             {
                 Saving.setData(Saving.Player.playerStat, "fullEqp", "1");
                 //Achievement Update
-                AchieveManager.Instance.UpdateAchievement(9);
+                AchieveManager.Instance.UpdateAchievement((int)achv.fullEquip);
             }
         }
     }
@@ -356,7 +356,7 @@ public class MenuPlayerEquip : MonoBehaviour
     {
         if (equippedItem_selected != selectID)
         {
-            AudioManager.Instance.PlayUI(0);
+            AudioManager.Instance.PlayUI(AudioManager.UI.Button);
             // ===== Reset selection =====
             UnselectEquippedItem();
             UnselectEquipItem();
@@ -448,7 +448,7 @@ public class MenuPlayerEquip : MonoBehaviour
     // ===== Functions =====
     public void ImproveItem()
     {
-        AudioManager.Instance.PlayUI(0);
+        AudioManager.Instance.PlayUI(AudioManager.UI.Button);
         MenuPlayerUpdate.Instance.Show(0);
     }
 

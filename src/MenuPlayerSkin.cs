@@ -313,7 +313,7 @@ public class MenuPlayerSkin : MonoBehaviour
     // ===== Select Skin =====
     public void SelectSledge()
     {
-        AudioManager.Instance.PlayUI(0);
+        AudioManager.Instance.PlayUI(AudioManager.UI.Button);
         //Update main selection preference
         Saving.setData("skin", "0");
         //Turn off buy button for any pending colour choice
@@ -326,7 +326,7 @@ public class MenuPlayerSkin : MonoBehaviour
 
     public void SelectAnimal()
     {
-        AudioManager.Instance.PlayUI(0);
+        AudioManager.Instance.PlayUI(AudioManager.UI.Button);
         //Update main selection preference
         Saving.setData("skin", "1");
         //Turn off buy button for any pending colour choice
@@ -341,7 +341,7 @@ public class MenuPlayerSkin : MonoBehaviour
     // ===== Change Selection Type =====
     public void ChangeType(bool direction)
     {
-        AudioManager.Instance.PlayUI(0);
+        AudioManager.Instance.PlayUI(AudioManager.UI.Button);
         //Turn off Buy button
         HideBuyButton();
 
@@ -492,7 +492,7 @@ public class MenuPlayerSkin : MonoBehaviour
     // ===== Buy the Color =====
     public void BuyColor()
     {
-        AudioManager.Instance.PlayUI(0);
+        AudioManager.Instance.PlayUI(AudioManager.UI.Button);
         
         if(isSledge)
             MenuPlayerUpdate.Instance.Show(1);

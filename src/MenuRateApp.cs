@@ -20,7 +20,7 @@ public class MenuRateApp : MonoBehaviour {
     }
 
     public void GoLate() {
-        AudioManager.Instance.PlayUI(0);
+        AudioManager.Instance.PlayUI(AudioManager.UI.Button);
         // Stores a leading "0" and a star threshold 5 above the current stars, so the prompt can
         // come back later. "10" means never show again and "20" means already rated.
         Saving.setData(Saving.Player.info, "rate", "0" + (CoinsManager.stars + 5).ToString());

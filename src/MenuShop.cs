@@ -97,7 +97,7 @@ public class MenuShop : MonoBehaviour {
     }
 
     public void BuyGemsMax() {
-        AudioManager.Instance.PlayUI(0);
+        AudioManager.Instance.PlayUI(AudioManager.UI.Button);
         UIManager.ShowUI(UIManager.id.menuShopExpensive);
         ServiceManager.Instance.FirebaseLogEvent("GemsMaxOpen");
     }

@@ -81,7 +81,7 @@ public class MenuShopChests : MonoBehaviour {
         switch (_id) {
             case 0: // free
                 if (Saving.getData("freeCh") == "1") {
-                    AudioManager.Instance.PlayUI(0);
+                    AudioManager.Instance.PlayUI(AudioManager.UI.Button);
                     // The free chest opens only if online time is available. Otherwise the timer
                     // goes offline and nothing is consumed.
                     if (SetTimer()) {
@@ -110,11 +110,11 @@ public class MenuShopChests : MonoBehaviour {
                 }
             break;
             case 1: // rare
-                AudioManager.Instance.PlayUI(0);
+                AudioManager.Instance.PlayUI(AudioManager.UI.Button);
                 MenuChest.Instance.Show(4);
             break;
             case 2: // epic
-                AudioManager.Instance.PlayUI(0);
+                AudioManager.Instance.PlayUI(AudioManager.UI.Button);
                 MenuChest.Instance.Show(5);
             break;
         }

@@ -17,7 +17,7 @@ public class MenuShopGifts : MonoBehaviour {
     /// giftsID selects matching entries "c"+id in shopValues (amount) and shopPrices (gem cost).
     /// </summary>
     public void Show(int giftsID) {
-        AudioManager.Instance.PlayUI(0);
+        AudioManager.Instance.PlayUI(AudioManager.UI.Button);
         UIManager.ShowUI(UIManager.id.menuShopGifts);
         gift_id = giftsID;
         text_body.text = Localization.GetString("Buy") + " " + NumberFormat.UpdateNumber(intParse.ParseFast(Saving.getData(Saving.Static.shopValues, "c" + giftsID.ToString()))) + "<sprite=0>";

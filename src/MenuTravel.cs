@@ -197,7 +197,7 @@ public class MenuTravel : MonoBehaviour
             return;
         }
 
-        AudioManager.Instance.PlayUI(0);
+        AudioManager.Instance.PlayUI(AudioManager.UI.Button);
 
         // The game type is kept as the first character of gameData, and the difficulty slot is
         // reset to 0.

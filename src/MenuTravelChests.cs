@@ -126,7 +126,7 @@ public class MenuTravelChests : MonoBehaviour
     /// </summary>
     public void SelectChest(int _id)
     {
-        AudioManager.Instance.PlayUI(0);
+        AudioManager.Instance.PlayUI(AudioManager.UI.Button);
 
         if (ChestsManager.ChestAvailable(_id))
         {

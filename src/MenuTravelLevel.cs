@@ -190,7 +190,7 @@ public class MenuTravelLevel : MonoBehaviour {
 
     public void SelectTypeInfo()
     {
-        AudioManager.Instance.PlayUI(0);
+        AudioManager.Instance.PlayUI(AudioManager.UI.Button);
         typeInfoImage.sprite = typeImage.sprite;
         // An empty type label falls back to the description of type 0.
         if (typeText.text != string.Empty)

@@ -425,7 +425,7 @@ public class Saving : MonoBehaviour
         // Asks for a cloud upload only when signed in. The local save always happens first.
         if (ServiceManager.UserLogin)
         {
-            ServiceManager.Instance.SetCloudSave(1);
+            ServiceManager.Instance.SetCloudSave((int)Cloud.Save);
         }
     }
 
