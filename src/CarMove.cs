@@ -27,7 +27,7 @@ public class CarMove : MonoBehaviour
         spline = GetComponentInParent<SplineController>();
 
         // The delegate is built once and passed to FollowSpline on each run.
-        callback = new OnEndCallback(EndMove);
+        callback = EndMove;
 
         Instantiate(particle, thisTransform);
         prt = GetComponentInChildren<ParticleSystem>();

@@ -39,7 +39,7 @@ public static class ChestsManager
 
     public static ChestData GetChest(int id)
     {
-        ChestData chest = default(ChestData);
+        ChestData chest = new ChestData();
         chest.id = id;
         switch (id)
         {

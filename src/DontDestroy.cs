@@ -13,7 +13,7 @@ public class DontDestroy : MonoBehaviour
         {
             created = true;
 
-            DontDestroyOnLoad(this.transform.gameObject);
+            DontDestroyOnLoad(gameObject);
         }
         else
         {

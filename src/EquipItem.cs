@@ -78,7 +78,7 @@ public class EquipItem : MonoBehaviour
                 {
                     tempAddval = float.Parse(tempString, CultureInfo.InvariantCulture);
                 }
-                finalAddval = (equipMul - tempAddval);
+                finalAddval = equipMul - tempAddval;
             }
             else
             {
@@ -98,7 +98,7 @@ public class EquipItem : MonoBehaviour
                 tempFloat = 1;
                 for (int i = 0; i <= lvl; i++)
                 {
-                    finalAddval = (tempAddval / (equipMul * tempFloat));
+                    finalAddval = tempAddval / (equipMul * tempFloat);
                     tempAddval -= finalAddval;
                     tempFloat -= 0.045f;
                 }
@@ -111,7 +111,7 @@ public class EquipItem : MonoBehaviour
     {
         get
         {
-            tempString = Saving.getData(Saving.Player.equipValues, "eq" + (Saving.getData("equip")));
+            tempString = Saving.getData(Saving.Player.equipValues, "eq" + Saving.getData("equip"));
             // Only meaningful for parts 0 to 4. Without a ',', IndexOf gives -1 and the whole
             // string comes back.
             return tempString.Substring(tempString.IndexOf(",", System.StringComparison.Ordinal) + 1);
@@ -131,7 +131,7 @@ public class EquipItem : MonoBehaviour
                 equipMul = float.Parse(tempString.Substring(tempString.IndexOf(",", System.StringComparison.Ordinal) + 1), CultureInfo.InvariantCulture);                
                 // The second value goes down toward its final value, so the change is current
                 // minus final.
-                finalAddval = (tempAddval - equipMul);
+                finalAddval = tempAddval - equipMul;
             }
             else
             {
@@ -142,7 +142,7 @@ public class EquipItem : MonoBehaviour
                 tempFloat = 1;
                 for (int i = 0; i <= lvl; i++)
                 {
-                    finalAddval = (tempAddval / (equipMul * tempFloat));
+                    finalAddval = tempAddval / (equipMul * tempFloat);
                     tempAddval -= finalAddval;
                     tempFloat -= 0.045f;
                 }

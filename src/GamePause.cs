@@ -54,7 +54,7 @@ public class GamePause : MonoBehaviour
             if (GameInfo.IsTask)
             {
                 obj_taskData.SetActive(true);
-                text_task.text = string.Format((Localization.GetString("cupTsk" + GameInfo.Type)), GameInfo.Task_goal.ToString());
+                text_task.text = string.Format(Localization.GetString("cupTsk" + GameInfo.Type), GameInfo.Task_goal.ToString());
             }
             else
             {

@@ -83,7 +83,7 @@ public class MenuChestOpen : MonoBehaviour {
             tempData = tempValues[a].Substring(0, tempInt);
             items[a] = intParse.ParseFast(tempData);
             tempData = tempValues[a].Substring(tempInt + 1, tempInt2 - (tempInt + 1));
-            items[a] += (Random.Range(0, intParse.ParseFast(tempData) + 1));
+            items[a] += Random.Range(0, intParse.ParseFast(tempData) + 1);
             text_items[a].text = "+" + items[a].ToString();
          } else {
             items[a] = 0;

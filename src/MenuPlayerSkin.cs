@@ -89,14 +89,14 @@ public class MenuPlayerSkin : MonoBehaviour
         if (isSledge)
         {
             price_buy.UpdatePrice(
-                (intParse.ParseFast(Saving.getData(Saving.Player.playerStat, "sledCnt")) *
-                intParse.ParseFast(Saving.getData(Saving.Static.itemsCost, "newColor"))));
+                intParse.ParseFast(Saving.getData(Saving.Player.playerStat, "sledCnt")) *
+                intParse.ParseFast(Saving.getData(Saving.Static.itemsCost, "newColor")));
         }
         else
         {
             price_buy.UpdatePrice(
-                (intParse.ParseFast(Saving.getData(Saving.Player.playerStat, "animlCnt")) *
-                intParse.ParseFast(Saving.getData(Saving.Static.itemsCost, "newColor"))));
+                intParse.ParseFast(Saving.getData(Saving.Player.playerStat, "animlCnt")) *
+                intParse.ParseFast(Saving.getData(Saving.Static.itemsCost, "newColor")));
         }
     }
     // ===== Go to Sledege Skin =====

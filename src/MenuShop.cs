@@ -174,7 +174,7 @@ public class MenuShop : MonoBehaviour {
         if (string.IsNullOrEmpty(tempString)) {
             tempString = "lives" + (livesID + 1).ToString();
         } else {
-            tempString += ("," + "lives" + (livesID + 1).ToString());
+            tempString += ",lives" + (livesID + 1).ToString();
         }
 
         PlayerPrefs.SetString("restoreList", tempString);

@@ -182,7 +182,7 @@ public class MenuTravelChests : MonoBehaviour
         int validId = ChestsManager.AvailableChestID();
         if (validId != 9)
         {
-            ChestsManager.ChestData chest = default(ChestsManager.ChestData);
+            ChestsManager.ChestData chest = new ChestsManager.ChestData();
 
             chest.id = validId;
             chest.startTime = 0;

@@ -73,7 +73,7 @@ public class PlayerAbil0 : MonoBehaviour
 
     private void FixedUpdate()
     {
-        movement = new Vector3(0, 1f * current_power, 0);
+        movement = new Vector3(0, current_power, 0);
         rb.AddRelativeForce(movement, ForceMode.VelocityChange);
         rb.AddRelativeTorque(new Vector3(-10f, 0, 0), ForceMode.Acceleration);
 

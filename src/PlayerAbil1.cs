@@ -72,7 +72,7 @@ public class PlayerAbil1 : MonoBehaviour
         if (ControlManager.isLeftPressed && ControlManager.isRightPressed)
         {
             acceleration_current = Mathf.SmoothDamp(acceleration_current, power, ref acceleration_previous, 2f);
-            movement = new Vector3(0, 0, 1f * acceleration_current);
+            movement = new Vector3(0, 0, acceleration_current);
             rb.AddRelativeForce(movement, ForceMode.VelocityChange);
         } else
         {
@@ -85,7 +85,7 @@ public class PlayerAbil1 : MonoBehaviour
             }
 
             acceleration_current = Mathf.SmoothDamp(acceleration_current, 0, ref acceleration_previous, 2f);
-            movement = new Vector3(0, 0, 1f * acceleration_current);
+            movement = new Vector3(0, 0, acceleration_current);
             rb.AddRelativeForce(movement, ForceMode.VelocityChange);
 
             if (snd.volume > 0)

@@ -58,7 +58,7 @@ public class PlayerActiv2 : MonoBehaviour
         acceleration_goal = WrapAngle(playerTransform.localEulerAngles.x) * power;
         acceleration_current = Mathf.SmoothDamp(acceleration_current, acceleration_goal, ref acceleration_previous, acceleration_time);
 
-        movement = new Vector3(0, 0, 1f * acceleration_current);
+        movement = new Vector3(0, 0, acceleration_current);
         rb.AddRelativeForce(movement, ForceMode.Acceleration);
 
         // VFX & SND

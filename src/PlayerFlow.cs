@@ -566,7 +566,7 @@ public class PlayerFlow : MonoBehaviour
                 return;
             }
         }
-        if (!(ControlManager.isLeftPressed) && !(ControlManager.isRightPressed))
+        if (!ControlManager.isLeftPressed && !ControlManager.isRightPressed)
         {
             // With no key held the value eases to zero by velocityTurn steps and snaps to zero
             // once within one step.
@@ -698,7 +698,7 @@ public class PlayerFlow : MonoBehaviour
 
         // Both keys or none centres the camera and fades the turn sound, though both keys still
         // apply opposite torques.
-        if ((ControlManager.isLeftPressed && ControlManager.isRightPressed) || !(ControlManager.isLeftPressed) && !(ControlManager.isRightPressed))
+        if ((ControlManager.isLeftPressed && ControlManager.isRightPressed) || !ControlManager.isLeftPressed && !ControlManager.isRightPressed)
         {
             CameraManager.Instance.cameraRotation(CameraManager.cam_rotation.middle);
             if (snd_turn.volume > 0.0f)

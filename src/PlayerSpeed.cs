@@ -55,7 +55,7 @@ public class PlayerSpeed : MonoBehaviour
         {
             activeTime -= Time.deltaTime;
             acceleration_current = Mathf.SmoothDamp(acceleration_current, power, ref acceleration_previous, power);
-            movement = new Vector3(0, 0, 1.0f * acceleration_current);
+            movement = new Vector3(0, 0, acceleration_current);
             // VelocityChange adds the push directly to velocity each physics step, ignoring mass.
             rb.AddRelativeForce(movement, ForceMode.VelocityChange);
         }
@@ -68,7 +68,7 @@ public class PlayerSpeed : MonoBehaviour
             }
 
             acceleration_current = Mathf.SmoothDamp(acceleration_current, 0, ref acceleration_previous, 2);
-            movement = new Vector3(0, 0, 1.0f * acceleration_current);
+            movement = new Vector3(0, 0, acceleration_current);
             rb.AddRelativeForce(movement, ForceMode.VelocityChange);
 
             if (snd.volume > 0) { snd.volume -= 0.05f; }
