@@ -72,7 +72,7 @@ public class GemsUI : MonoBehaviour
     }
 
     /// <summary>
-    /// DisableAnim is not called anywhere in the code shown.
+    /// Called by name, likely from an animation event, to stop the Animator once a clip ends.
     /// </summary>
     void DisableAnim() {
         anim.enabled = false;

@@ -38,7 +38,7 @@ public class GiftsUI_ingame : MonoBehaviour
         anim.Play("end");
     }
     /// <summary>
-    /// Uses unscaled-per-frame deltaTime, so the window follows game time.
+    /// Uses the scaled deltaTime, so the window follows game time.
     /// </summary>
     void Update() {
         timer += Time.deltaTime;

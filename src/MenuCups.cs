@@ -84,7 +84,7 @@ public class MenuCups : MonoBehaviour {
       if(cupUnlock[x] != 0) {
          isCupLocked[x] = false;
          anim_cups[x].SetBool("isDisabled", false);
-         anim_cups[x].SetTrigger("Normal"); // Без этого бага у кнопки неактивна графика, не нажимается, и не активируется при смене сцены. (Было неиспользуемым)
+         anim_cups[x].SetTrigger("Normal"); // Без этого бага у кнопки неактивна графика, не нажимается, и не активируется при смене сцены.
          if(cupUnlock[x] == 1) {
             tasks_icon[x].Deactivate();
             tasks_stat[x].DeactiveTask();
@@ -245,8 +245,9 @@ public class MenuCups : MonoBehaviour {
    public void UnlockNewCup() {
       for(int a = 0; a < cupUnlock.Length; a++) {
          if(cupUnlock[a] == 0) {
-            // A new cup starts unlocked in state 1, with task 20 and zero best and total records.
-            Saving.setData(Saving.Player.cupStat, NumberFormat.GetDouble(a + 1), "1" + "120" + ",0,0");
+            // A new cup: both score flags at "1" (nothing to report), state 2 (a task is active)
+            // with task 0, and zero best and total records.
+            Saving.setData(Saving.Player.cupStat, NumberFormat.GetDouble(a + 1), "1120,0,0");
             Saving.setData(Saving.Player.info, "cupTick", "0");
             return;
          }
