@@ -145,13 +145,13 @@ namespace Example
 
             GameObject icons = Host.Create("IconInfo", ui);
             Host.Add<IconInfo>(icons,
-                ("buttons", new[] { Badge("Travel", icons), Badge("Cups", icons), Badge("Gifts", icons) }),
+                ("buttons", new[] { AnimatedButton("Travel", icons), AnimatedButton("Cups", icons), AnimatedButton("Gifts", icons) }),
                 ("anims_info", 3),
                 ("anims_i_menuTop", Anim("MenuTopInfo", icons)),
-                ("but_details", Badge("Details", icons)),
-                ("but_skins", Badge("Skins", icons)),
-                ("but_skinSledge", Badge("SkinSledge", icons)),
-                ("but_skinAnimal", Badge("SkinAnimal", icons)),
+                ("but_details", AnimatedButton("Details", icons)),
+                ("but_skins", AnimatedButton("Skins", icons)),
+                ("but_skinSledge", AnimatedButton("SkinSledge", icons)),
+                ("but_skinAnimal", AnimatedButton("SkinAnimal", icons)),
                 ("anim_i_top", Anim("TopInfo", icons)),
                 ("anim_i_bottom", Anim("BottomInfo", icons)));
 
@@ -175,15 +175,15 @@ namespace Example
             Host.Add<MenuTravelTicket>(ticket, ("levelPrice", Label<PriceGifts>("Price", ticket)));
 
             GameObject travelLevel = Host.Create("MenuTravelLevel", ui);
-            Button[] difficult = { Badge("Easy", travelLevel), Badge("Normal", travelLevel), Badge("Hard", travelLevel) };
-            Host.Add<MenuTravelLevel>(travelLevel, ("difficult", difficult), ("but_continue", Badge("Continue", travelLevel)));
+            Button[] difficult = { AnimatedButton("Easy", travelLevel), AnimatedButton("Normal", travelLevel), AnimatedButton("Hard", travelLevel) };
+            Host.Add<MenuTravelLevel>(travelLevel, ("difficult", difficult), ("but_continue", AnimatedButton("Continue", travelLevel)));
 
             GameObject travelChests = Host.Create("MenuTravelChests", ui);
             LangText[] actions = new LangText[3];
             TextMeshProUGUI[] times = new TextMeshProUGUI[3];
             for (int i = 0; i < 3; i++)
             {
-                GameObject chest = Badge("Chest" + i, travelChests).gameObject;
+                GameObject chest = AnimatedButton("Chest" + i, travelChests).gameObject;
                 actions[i] = Label<LangText>("Action", chest);
                 Timer timer = Label<Timer>("Timer", chest);
                 Host.Set(timer, "finishID", i);
@@ -231,8 +231,8 @@ namespace Example
             {
                 offers[i] = Host.Create("Vip" + i, shop);
             }
-            Button[] lives = { Badge("Lives0", shop), Badge("Lives1", shop), Badge("Lives2", shop) };
-            Button doubleGifts = Badge("Double", shop);
+            Button[] lives = { AnimatedButton("Lives0", shop), AnimatedButton("Lives1", shop), AnimatedButton("Lives2", shop) };
+            Button doubleGifts = AnimatedButton("Double", shop);
             for (int i = 0; i < 6; i++)
             {
                 RealPrice(Host.Create("Gems" + i, shop), i);
@@ -250,9 +250,9 @@ namespace Example
             Host.Add<MenuShop>(shop, ("vip_offers", offers), ("but_lives", lives), ("but_2x", doubleGifts));
 
             GameObject shopChests = Host.Create("MenuShopChests", ui);
-            GameObject free = Badge("Free", shopChests).gameObject;
-            Badge("Rare", shopChests);
-            Badge("Epic", shopChests);
+            GameObject free = AnimatedButton("Free", shopChests).gameObject;
+            AnimatedButton("Rare", shopChests);
+            AnimatedButton("Epic", shopChests);
             Host.Add<MenuShopChests>(shopChests,
                 ("text_action", Label<LangText>("Action", free)),
                 ("text_time", Label<Timer>("Timer", free).GetComponent<TextMeshProUGUI>()));
@@ -300,7 +300,7 @@ namespace Example
                 Host.Create("Image", icon).AddComponent<Image>().sprite = new Sprite();
                 item.gameObject.AddComponent<EquipItem>();
             }
-            Button improve = Badge("Improve", equip);
+            Button improve = AnimatedButton("Improve", equip);
             Label<PriceGifts>("Price", improve.gameObject);
             Animator info = Host.Create("Info", equip).AddComponent<Animator>();
             Label<TextMeshProUGUI>("Name", info.gameObject);
@@ -312,7 +312,7 @@ namespace Example
             equippedTexts.butID = new MenuPlayerEquip.textEquipData[equipped.Length];
             for (int i = 0; i < equipped.Length; i++)
             {
-                equipped[i] = Badge("Equipped" + i, equip);
+                equipped[i] = AnimatedButton("Equipped" + i, equip);
                 equippedIcons[i] = Host.Create("Icon", equipped[i].gameObject).AddComponent<Image>();
                 equippedTexts.butID[i].text = new[]
                 {
@@ -325,12 +325,12 @@ namespace Example
 
             GameObject skin = Host.Create("MenuPlayerSkin", ui);
             skin.AddComponent<Animator>();
-            Button buy = Badge("Buy", skin);
+            Button buy = AnimatedButton("Buy", skin);
             Label<PriceGifts>("Price", buy.gameObject);
             Button[] colors = new Button[Skins];
             for (int i = 0; i < colors.Length; i++)
             {
-                colors[i] = Badge("Color" + i, skin);
+                colors[i] = AnimatedButton("Color" + i, skin);
             }
             Host.Add<MenuPlayerSkin>(skin, ("but_buy", buy), ("but_colors", colors), ("img_colors", Skins));
 
@@ -385,7 +385,7 @@ namespace Example
         private static void BuildInGame(GameObject ui)
         {
             GameObject lobby = Host.Create("GameLobby", ui);
-            Host.Add<GameLobby>(lobby, ("but_begin", Badge("Begin", lobby)));
+            Host.Add<GameLobby>(lobby, ("but_begin", AnimatedButton("Begin", lobby)));
             GameObject hearts = Host.Create("Lives", lobby);
             for (int i = 0; i < 6; i++)
             {
@@ -434,10 +434,9 @@ namespace Example
         /// <summary>
         /// A button with its Animator and a text below it.
         /// </summary>
-        private static Button Badge(string name, GameObject parent)
+        private static Button AnimatedButton(string name, GameObject parent)
         {
-            Animator anim = Anim(name, parent);
-            return anim.gameObject.AddComponent<Button>();
+            return Anim(name, parent).gameObject.AddComponent<Button>();
         }
 
         private static T Counter<T>(string name, GameObject parent) where T : Component

@@ -192,7 +192,7 @@ public class LevelTests
     {
         Play("31", "itemID=n5nn");
         Host.Run(6);
-        Assert.Equal(0.5f, ((SphereCollider)Scenes.MagnetCollider).radius);
+        Assert.Equal(0.5f, Scenes.MagnetCollider.radius);
         Scenes.Coin.transform.position = new Vector3(5, 0, 0);
 
         Host.Send(Scenes.Coin.gameObject, "OnTriggerEnter", Scenes.MagnetCollider);
@@ -207,7 +207,7 @@ public class LevelTests
         Play("31", "itemID=579n");
         Host.Run(1);
         // eq5 "0.5" and eq7 "5" times the multiplier 1 + eq9 "0.5" / 100.
-        Assert.Equal(0.5f * 1.005f, ((SphereCollider)Scenes.MagnetCollider).radius, 4);
+        Assert.Equal(0.5f * 1.005f, Scenes.MagnetCollider.radius, 4);
         Assert.Equal(5f * 1.005f, Host.Get<float>(PlayerActiv2.Instance, "power"), 4);
     }
 

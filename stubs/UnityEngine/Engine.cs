@@ -288,10 +288,9 @@ namespace UnityEngine
             copy.active = source.active;
             copy.tag = source.tag;
             copy.layer = source.layer;
-            Transform t = (Transform)source.transform.CloneComponent();
-            copy.transform.localPosition = t.localPosition;
-            copy.transform.localRotation = t.localRotation;
-            copy.transform.localScale = t.localScale;
+            copy.transform.localPosition = source.transform.localPosition;
+            copy.transform.localRotation = source.transform.localRotation;
+            copy.transform.localScale = source.transform.localScale;
             map[source.transform] = copy.transform;
             foreach (Component c in source.components)
             {

@@ -127,14 +127,5 @@ namespace UnityEngine
         {
             rotation = Quaternion.LookRotation(target.position - position, Vector3.up);
         }
-
-        internal override Component CloneComponent()
-        {
-            Transform copy = new Transform();
-            copy.localPosition = localPosition;
-            copy.localRotation = localRotation;
-            copy.localScale = localScale;
-            return copy;
-        }
     }
 }

@@ -61,7 +61,7 @@ public static class Scenes
     /// <summary>
     /// The magnet's sphere tagged "PlayerMagnit", under part 5 (PlayerActiv0), live when equipped.
     /// </summary>
-    public static Collider MagnetCollider
+    public static SphereCollider MagnetCollider
     {
         get { return PlayerSkinUpdate.Instance.equip_objects[5].obj[0].GetComponentInChildren<SphereCollider>(true); }
     }

@@ -3,7 +3,7 @@ using Stubs;
 using UnityEngine;
 using Services;
 
-public class SlipTests
+public class RegressionTests
 {
     private static void Pay(string product)
     {
